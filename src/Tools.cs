@@ -1,0 +1,595 @@
+using TORREBEX.WPF.Controls;
+using PELVORIO.Framework;
+using PELVORIO.Plugins.SettleDomain.Model;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Dynamic;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Windows;
+using System.Windows.Data;
+using System.Windows.Media;
+using TORREBEX.Communication;
+using TORREBEX.WPF.Core;
+using PELVORIO.Framework.Models.LocalStorage;
+using PELVORIO.Plugins.SettleDomain.Sdk;
+using System.Linq;
+
+namespace PELVORIO.Plugins.SettleDomain
+{
+    public sealed class Tools
+    {
+        /// <summary>
+        /// Depth-first search for the first descendant of type T whose Name equals childName;
+        /// children are searched before later siblings. Returns null when nothing matches.
+        /// </summary>
+        public static T FindFirstVisualChild<T>(DependencyObject obj, string childName) where T : DependencyObject
+        {
+            for (int i = 0; i < VisualTreeHelper.GetChildrenCount(obj); i++)
+            {
+                var child = VisualTreeHelper.GetChild(obj, i);
+
+                // Every visual child is a DependencyObject, so GetValue(NameProperty) is read only
+                // for T matches; an element whose Name value is null would throw on ToString.
+                if (child != null && child is T && child.GetValue(FrameworkElement.NameProperty).ToString() == childName)
+                {
+                    return (T)child;
+                }
+                else
+                {
+                    // A matching type with a different name still has its subtree searched.
+                    var childOfChild = FindFirstVisualChild<T>(child, childName);
+
+                    if (childOfChild != null)
+                        return childOfChild;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Returns the first descendant of type T in depth-first order, or null for a null root or
+        /// no match.
+        /// </summary>
+        public static T FindSingleVisualChildren<T>(DependencyObject obj) where T:DependencyObject
+        {
+            T t = null;
+            if (obj != null)
+            {
+                for (int i = 0; i < VisualTreeHelper.GetChildrenCount(obj); i++)
+                {
+                    var child = VisualTreeHelper.GetChild(obj, i);
+                    if (child != null && child is T)
+                    {
+                        t = child as T;
+                        break;
+                    }
+                    t = FindSingleVisualChildren<T>(child);
+                    if (t!=null)
+                    {
+                        break;
+                    }
+                }
+            }
+
+            return t;
+        }
+
+        /// <summary>
+        /// Walks up from obj itself, so obj is returned when it is already a T.
+        /// </summary>
+        public static T FindVisualParent<T>(DependencyObject obj) where T : class
+        {
+            while (obj != null)
+            {
+                if (obj is T)
+                    return obj as T;
+
+                obj = VisualTreeHelper.GetParent(obj);
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Maps the task result's level onto the dialog type; any other level stays None, which
+        /// shows no title and no icon.
+        /// </summary>
+        public static void MessageBox(ITaskResult result)
+        {
+            MessageBoxEm m = MessageBoxEm.None;
+            switch (result.ErrorLevel)
+            {
+                case ErrorLevel.Info:
+                    m = MessageBoxEm.Info;
+                    break;
+                case ErrorLevel.Warn:
+                    m = MessageBoxEm.Warning;
+                    break;
+                case ErrorLevel.Error:
+                    m = MessageBoxEm.Error;
+                    break;
+            }
+            MessageBox(result.ErrorInfo, m, MessageBoxButton.OK);
+        }
+
+        public static void MessageBox(string Info, MessageBoxEm type = MessageBoxEm.Info, MessageBoxButton btn = MessageBoxButton.OK)
+        {
+            string Title = string.Empty;
+            var image = MessageBoxImage.None;
+            switch (type)
+            {
+                case MessageBoxEm.Info:
+                    Title = "提示";
+                    image = MessageBoxImage.Asterisk;
+                    break;
+                case MessageBoxEm.Warning:
+                    Title = "警告";
+                    image = MessageBoxImage.Exclamation;
+                    break;
+                case MessageBoxEm.None:
+                    break;
+                // Every type other than Info, Warning and None is shown as an error.
+                default:
+                    Title = "错误";
+                    image = MessageBoxImage.Hand;
+                    break;
+            }
+            // Invoke marshals onto the UI thread and blocks the caller until the box is closed, so
+            // this can be called from worker threads.
+            Application.Current.Dispatcher.Invoke(() =>
+               {
+                   HsMessageBox.Show(Application.Current.MainWindow, Info, Title, btn, image);
+               });
+        }
+
+        /// <summary>
+        /// Menu ids are strings, so the int id is compared by its decimal text. The search is
+        /// depth-first and returns the first match or null.
+        /// </summary>
+        public static MenuInfo SearchMenu(int menuid, IEnumerable<MenuInfo> Menus)
+        {
+            foreach (var menu in Menus)
+            {
+                if (menu.Id.Equals(menuid.ToString()))
+                {
+                    return menu;
+                }
+                if (menu.Children != null && menu.Children.Count > 0)
+                {
+                    var findmenu = SearchMenu(menuid, menu.Children);
+                    if (findmenu != null)
+                    {
+                        return findmenu;
+                    }
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Returns null both for text that does not look like JSON and for text that fails to
+        /// parse; callers cannot tell the two apart.
+        /// </summary>
+        public static ExpandoObject JsonToExpandoObject(string jsonText)
+        {
+            try
+            {
+                if (IsJson(jsonText))
+                {
+                    var result = JsonConvert.DeserializeObject<ExpandoObject>(jsonText,
+                        new ExpandoObjectConverter());
+                    return result;
+                }
+                return null;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Same contract as JsonToExpandoObject: null for non-JSON or for any deserialization
+        /// error.
+        /// </summary>
+        public static T JsonToObject<T>(string jsonText) where T : class
+        {
+            try
+            {
+                if (IsJson(jsonText))
+                {
+                    return JsonConvert.DeserializeObject<T>(jsonText);
+                }
+                return null;
+
+            }
+            catch (Exception)
+            {
+                return null;
+
+            }
+        }
+
+        /// <summary>
+        /// Only a cheap shape check: after trimming CR, LF and spaces, the first and last
+        /// characters must be a matching brace or bracket pair. Tabs are not trimmed, and "{]" or
+        /// malformed bodies are not caught here.
+        /// </summary>
+        public static bool IsJson(string jsonText)
+        {
+            if (!string.IsNullOrEmpty(jsonText))
+            {
+                jsonText = jsonText.Trim(new char[] { '\r', '\n', ' ' });
+                if (jsonText.Length > 1)
+                {
+                    char c1 = jsonText[0];
+                    char c2 = jsonText[jsonText.Length - 1];
+                    return (c1 == '{' && c2 == '}') || (c1 == '[' && c2 == ']');
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Null properties are left out of the output; any serialization error gives an empty
+        /// string.
+        /// </summary>
+        public static string ObjectToJson<T>(T obj) where T : class
+        {
+            try
+            {
+                return JsonConvert.SerializeObject(obj,
+                    new JsonSerializerSettings
+                    {
+                        NullValueHandling = NullValueHandling.Ignore,
+                        MissingMemberHandling = MissingMemberHandling.Ignore
+                    });
+            }
+            catch (Exception)
+            {
+                return "";
+            }
+        }
+
+        /// <summary>
+        /// Packs a date as yyyyMMdd, e.g. 2023-07-05 becomes 2023*10000+7*100+5 = 20230705.
+        /// </summary>
+        public static int DateTimeToIntDate(DateTime date)
+        {
+            int result = 0;
+            try
+            {
+                result = date.Year * 10000 + date.Month * 100 + date.Day;
+            }
+            catch (Exception)
+            {
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Parses with the current culture; blank or unparsable text gives DateTime.MinValue rather
+        /// than an exception.
+        /// </summary>
+        public static DateTime FormatDateTime(string dateTime, string format = "yyyyMMdd HHmmss")
+        {
+            try
+            {
+                if (!string.IsNullOrWhiteSpace(dateTime))
+                {
+                    return DateTime.ParseExact(dateTime, format, CultureInfo.CurrentCulture);
+                }
+            }
+            catch (Exception)
+            {
+
+            }
+            return default(DateTime);
+        }
+
+        /// <summary>
+        /// Inverse of the packed forms: date 20230705 gives year 2023, month 7, day 5; time 93015
+        /// gives 09:30:15. Out-of-range parts make the DateTime constructor throw.
+        /// </summary>
+        public static DateTime IntToDateTime(int date, int time = 0)
+        {
+            int year = date / 10000;
+            int month = (date % 10000) / 100;
+            int day = date % 100;
+            int hour = time / 10000;
+            int min = (time % 10000) / 100;
+            int second = time % 100;
+            return new DateTime(year, month, day, hour, min, second);
+        }
+
+        public static string FormatFlowTime(int Time)
+        {
+            string formattime = "";
+            // Both conditions here can never be true together, so this branch is never taken.
+            if (Time >= 3600 && Time < 0)
+            {
+                formattime = "???";
+            }
+            else if (Time < 60 && Time == 0)
+            {
+                formattime = Time + "秒";
+            }
+            else
+            {
+                int min = Time / 60;
+                int sec = Time % 60;
+                if (min > 0)
+                    formattime = min + "分";
+                if (sec > 0)
+                    formattime = formattime + sec + "秒";
+            }
+            return formattime;
+        }
+
+        /// <summary>
+        /// The English dictionary name wins over dictEntry. The subEntry itself is returned when
+        /// neither is given or no item is found.
+        /// </summary>
+        public static string GetDictPrompt(string subEntry, string dicEnName = "", string dictEntry = "")
+        {
+            string name = subEntry;
+            UfcDictionaryItem dic = null;
+            if (string.IsNullOrWhiteSpace(dicEnName))
+            {
+                if (!string.IsNullOrWhiteSpace(dictEntry))
+                {
+                    dic = PelvorioContext.UfcDic.GetSysDictionaryByDictEntry(dictEntry, subEntry);
+                }
+            }
+            else
+            {
+                dic = PelvorioContext.UfcDic.GetSysDictionaryByEnglishName(dicEnName, subEntry);
+            }
+            if (dic != null)
+            {
+                name = dic.DictPrompt;
+            }
+            return name;
+        }
+
+        /// <summary>
+        /// Returns null when neither lookup key is given.
+        /// </summary>
+        public static List<UfcDictionaryItem> GetDictEntry(string dicEnName = "", string dictEntry = "")
+        {
+            if (string.IsNullOrWhiteSpace(dicEnName))
+            {
+                if (!string.IsNullOrWhiteSpace(dictEntry))
+                {
+                    return PelvorioContext.UfcDic.GetSysDictionaryByDictEntry(dictEntry);
+                }
+            }
+            else
+            {
+                return PelvorioContext.UfcDic.GetSysDictionaryByEnglishName(dicEnName);
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Builds grid columns from FieldColumnAttribute on T's public properties, one per
+        /// attribute, sorted by AppendColumn's own comparison. Returns null instead of an empty
+        /// collection when nothing is marked.
+        /// </summary>
+        public static ObservableCollection<AppendColumn> GetFieldColumn<T>()
+        {
+            List<AppendColumn> col = new List<AppendColumn>();
+            var properties = typeof(T).GetProperties();
+            foreach (var item in properties)
+            {
+                if (item.IsDefined(typeof(FieldColumnAttribute), false))
+                {
+                    var cumAttrs = item.GetCustomAttributes(typeof(FieldColumnAttribute), false) as FieldColumnAttribute[];
+                    foreach (var cumAttr in cumAttrs)
+                    {
+                        AppendColumn column = new AppendColumn()
+                        {
+                            Ordinal = cumAttr.Ordinal,
+                            BindingField = item.Name,
+                            Width = cumAttr.Width,
+                            WidthUnitType = cumAttr.WidthUnitType,
+                            Header = cumAttr.Header,
+                            StringFormat = cumAttr.StringFormat,
+                            HeaderTempKey = cumAttr.HeadTempKey,
+                            CellTempKey = cumAttr.CellTempKey,
+                            ColumnAlign = cumAttr.ColumnAlign
+                        };
+                        if (cumAttr.Converter != null)
+                        {
+                            // The converter type must have a public parameterless constructor, or
+                            // GetConstructor returns null and the Invoke throws.
+                            IValueConverter v = (IValueConverter)cumAttr.Converter.GetConstructor(Type.EmptyTypes).Invoke(null);
+                            column.Converter = v;
+                            column.ConverterParameter = cumAttr.ConverterParameter;
+                        }
+                        col.Add(column);
+                    }
+                }
+            }
+            if (col.Count > 0)
+            {
+                col.Sort();
+                return new ObservableCollection<AppendColumn>(col);
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Turns the current row of the result set into an expando keyed by column name; a
+        /// duplicate column name makes Add throw.
+        /// </summary>
+        public static dynamic T2UnPackerByDynamic(IT2UnPacker iT2UnPacker)
+        {
+            if (null != iT2UnPacker && !iT2UnPacker.IsEmpty)
+            {
+                IDictionary<String, object> t2Object = new ExpandoObject();
+
+                for (int i = 0; i < iT2UnPacker.ColumnCount; i++)
+                {
+                    t2Object.Add(iT2UnPacker.GetColName(i), GetValueByIndex(iT2UnPacker, i));
+                }
+                return t2Object;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// 取得列值
+        /// </summary>
+        /// <param name="iT2UnPacker"></param>
+        /// <param name="index"></param>
+        /// <returns></returns>
+        private static object GetValueByIndex(IT2UnPacker iT2UnPacker, int index)
+        {
+
+
+            //取得当前的列的数据类型
+            char T2ColType = (char)iT2UnPacker.GetColType(index);
+            //取得列名
+            var T2ColName = iT2UnPacker.GetColName(index);
+            // String values are trimmed. Both 'D' and 'F' read as double, and any other type code
+            // throws.
+            switch (T2ColType)
+            {
+                case 'S':
+                    return iT2UnPacker.GetStr(T2ColName).Trim();
+                case 'I':
+                    return iT2UnPacker.GetInt(T2ColName);
+                case 'L':
+                    return iT2UnPacker.GetInt64(T2ColName);
+                case 'D':
+                    return iT2UnPacker.GetDouble(T2ColName);
+                case 'C':
+                    return iT2UnPacker.GetChar(T2ColName);
+                case 'R':
+                    return iT2UnPacker.GetRaw(T2ColName);
+                case 'F':
+                    return iT2UnPacker.GetDouble(T2ColName);
+                default:
+                    throw new NotSupportedException("不支持的类型，目前只支持常量");
+            }
+        }
+
+
+        /// <summary>
+        /// Value types are joined directly and splitField is ignored. For reference types a missing
+        /// property gives null, and a null property value throws on ToString.
+        /// </summary>
+        public static string GetSplitStr<T>(IEnumerable<T> list, string splitField, char splitChar = ',')
+        {
+            if (list == null)
+            {
+                throw new ArgumentNullException("入参数据源不能为空");
+            }
+            var type = typeof(T);
+            if (type.IsValueType)
+            {
+                return string.Join(splitChar.ToString(), list);
+            }
+            else
+            {
+                var prty = type.GetProperty(splitField);
+                if (prty == null)
+                {
+                    return null;
+                }
+                List<string> field = new List<string>();
+                using (IEnumerator<T> enumerator = list.GetEnumerator())
+                {
+                    while (enumerator.MoveNext())
+                    {
+                        field.Add(prty.GetValue(enumerator.Current).ToString());
+                    }
+                }
+                return string.Join(splitChar.ToString(), field);
+            }
+        }
+
+        /// <summary>
+        /// Items come out grouped in the order of the split tokens, not the list order; a token
+        /// matching several items adds each, and a repeated token adds them again.
+        /// </summary>
+        public static void GetSplitList<T>(IEnumerable<T> list, string SplitStr, string splitField, out List<T> result, char splitChar = ',')
+        {
+            result = new List<T>();
+            if (list == null || string.IsNullOrWhiteSpace(SplitStr))
+            {
+                return;
+            }
+            PropertyInfo prty = typeof(T).GetProperty(splitField);
+            if (prty == null)
+            {
+                return;
+            }
+            foreach (var item in SplitStr.Split(splitChar))
+            {
+                using (IEnumerator<T> enumerator = list.GetEnumerator())
+                {
+                    while (enumerator.MoveNext())
+                    {
+                        if (item == prty.GetValue(enumerator.Current).ToString())
+                        {
+                            result.Add(enumerator.Current);
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// 通过当前File加载程序集类
+        /// </summary>
+        /// <typeparam name="T"></typeparam>
+        /// <param name="path"></param>
+        /// <param name="list"></param>
+        /// <returns></returns>
+        public static bool GetInstanceByPath<T>(string path, out IEnumerable<T> list)
+        {
+            list = null;
+            if (File.Exists(path))
+            {
+                list = GetInstanceByDllPath<T>(path);
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// 通过指定dll文件路径加载程序集类
+        /// </summary>
+        /// <typeparam name="T"></typeparam>
+        /// <param name="dllpath"></param>
+        /// <returns></returns>
+        public static IEnumerable<T> GetInstanceByDllPath<T>(string dllpath)
+        {
+            var instarray = new List<T>();
+            Assembly assembly = null;
+            try
+            {
+                assembly = Assembly.LoadFile(dllpath);
+                foreach (Type type in assembly.GetTypes())
+                {
+                    if (typeof(T).IsAssignableFrom(type))
+                    {
+                        var inst = assembly.CreateInstance(type.Namespace + "." + type.Name);
+                        instarray.Add((T)inst);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                TORREBEX.WPF.Core.UcfContext.LogException(ex);
+            }
+            return instarray;
+        }
+    }
+}

@@ -53,7 +53,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                     }
                     return task_result;
                 }));
-                tasks.Add(Task.Run(() =>
+                tasks.Add(Task.Run<ITaskResult>(() =>
                 {
                     return SettleDomainContext.QuerySettBusinDeploy(menuid, ' ');
                 }));

@@ -39,7 +39,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             {
                 // The error is shown, but processing continues. A missing result leaves every
                 // switch as it was.
-                Controls.Tools.MessageBox(res_task);
+                Tools.MessageBox(res_task);
             }
             string show = "";
             show = res_task?.Result?.StrConfig;

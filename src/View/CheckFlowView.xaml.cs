@@ -13,6 +13,12 @@ namespace PELVORIO.Plugins.SettleDomain.View
         public CheckFlowView()
         {
             InitializeComponent();
+            // The view model's DialogResult closes the dialog with that result.
+            DataContextChanged += (s, e) =>
+            {
+                if (e.NewValue is CheckFlowViewModel model)
+                    model.PropertyChanged += (o, a) => { if (a.PropertyName == nameof(model.DialogResult)) DialogResult = model.DialogResult; };
+            };
         }
     }
 }

@@ -14,10 +14,13 @@ namespace PELVORIO.Plugins.SettleDomain.Tests
     {
         public static readonly SettleServer Server = new SettleServer();
 
+        /// <summary>When set, a test answers the calls itself (by default the server stand-in does).</summary>
+        public static System.Func<byte[], byte[]> Intercept;
+
         static HostFixture()
         {
             PelvorioContext.CurrOpeartor = new Operator { OperatorNo = 8001, OperatorBranch = 10, OperatorPassword = "pwd", OperatorStation = "MAC:00-11" };
-            PelvorioContext.ApiHandler = new ApiHandler(Server.Handle);
+            PelvorioContext.ApiHandler = new ApiHandler(data => (Intercept ?? Server.Handle)(data));
         }
 
         public HostFixture()

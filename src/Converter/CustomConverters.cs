@@ -189,4 +189,23 @@ namespace PELVORIO.Plugins.SettleDomain.Converter
             throw new NotSupportedException();
         }
     }
+
+    /// <summary>
+    /// 资源键转为资源（控件模板按键显示图标）
+    /// </summary>
+    public class ResourceKeyToResourceConverter : IValueConverter
+    {
+        /// <summary>
+        /// Looks the key up in the application's resources; a missing key or no key gives null.
+        /// </summary>
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return value == null ? null : System.Windows.Application.Current?.TryFindResource(value);
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
 }

@@ -15,7 +15,7 @@ namespace PELVORIO.Plugins.SettleDomain.Tests
     {
         public CommandManagerTests()
         {
-            Server.Clear();
+            Reset();
         }
 
         private static IWorkResult<T> Run<TReq, T>(IWorkCommand<TReq, T> command, TReq request)

@@ -15,8 +15,7 @@ namespace PELVORIO.Plugins.SettleDomain.Tests
     {
         public DomainTests()
         {
-            Server.Clear();
-            Intercept = null;
+            Reset();
         }
 
         [Fact]

@@ -12,8 +12,7 @@ namespace PELVORIO.Plugins.SettleDomain.Tests
     {
         public FlowBatchManagerTests()
         {
-            Server.Clear();
-            Intercept = null;
+            Reset();
             Server.Rows(315002,
                 Row("busin_flow", "0", "busiflow_id", "Init", "busiflow_name", "初始化", "dll_name", "", "assembly_entry", "Own.Entry"),
                 Row("busin_flow", "0", "busiflow_id", "Prep", "busiflow_name", "准备", "dll_name", "FlowPrep", "assembly_entry", "FlowPrep.View"),

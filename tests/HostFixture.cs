@@ -23,9 +23,11 @@ namespace PELVORIO.Plugins.SettleDomain.Tests
             PelvorioContext.ApiHandler = new ApiHandler(data => (Intercept ?? Server.Handle)(data));
         }
 
-        public HostFixture()
+        /// <summary>Each test starts with a server holding no rows, answering every call itself.</summary>
+        public static void Reset()
         {
             Server.Clear();
+            Intercept = null;
         }
 
         public static Dictionary<string, object> Row(params object[] pairs)

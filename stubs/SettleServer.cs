@@ -78,12 +78,12 @@ namespace SettlementServerStub
         public byte[] Handle(byte[] data)
         {
             var request = new T2UnPacker(data);
-            var fields = ReadFields(request);
+            var fields = request.Fields();
             int functionNo = request.GetInt(ApiHandler.FunctionField);
             if (functionNo == TransferFunction)
             {
                 functionNo = request.GetInt("RealFuncId");
-                foreach (var inner in ReadFields(new T2UnPacker(request.GetRaw("RealFuncParam"))))
+                foreach (var inner in new T2UnPacker(request.GetRaw("RealFuncParam")).Fields())
                     fields[inner.Key] = inner.Value;
             }
             List<Dictionary<string, object>> answer;
@@ -102,24 +102,6 @@ namespace SettlementServerStub
             if (fields.TryGetValue("begin_index", out object begin) && fields.TryGetValue("row_count", out object count) && (int)count > 0)
                 result = result.Skip((int)begin).Take((int)count);
             return Pack(result.Select(row => row.Where(c => !c.Key.StartsWith(MatchPrefix)).ToDictionary(c => c.Key, c => c.Value)));
-        }
-
-        private static Dictionary<string, object> ReadFields(T2UnPacker unpacker)
-        {
-            var fields = new Dictionary<string, object>();
-            for (int i = 0; i < unpacker.ColumnCount; i++)
-            {
-                string name = unpacker.GetColName(i);
-                switch ((char)unpacker.GetColType(i))
-                {
-                    case 'I': fields[name] = unpacker.GetInt(name); break;
-                    case 'C': fields[name] = unpacker.GetChar(name); break;
-                    case 'D': fields[name] = unpacker.GetDouble(name); break;
-                    case 'R': fields[name] = unpacker.GetRaw(name); break;
-                    default: fields[name] = unpacker.GetStr(name); break;
-                }
-            }
-            return fields;
         }
 
         private static byte[] Pack(IEnumerable<Dictionary<string, object>> answer)

@@ -226,6 +226,15 @@ namespace TORREBEX.Communication
 
         public int GetColType(int index) => types[index];
 
+        /// <summary>The current row's values by column name, as typed in the packet.</summary>
+        public Dictionary<string, object> Fields()
+        {
+            var fields = new Dictionary<string, object>();
+            for (int i = 0; i < names.Count && !IsEOF; i++)
+                fields[names[i]] = rows[cursor][i];
+            return fields;
+        }
+
         private object Value(string name)
         {
             int i = names.IndexOf(name);

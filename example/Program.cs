@@ -37,8 +37,12 @@ namespace SettleDomain.Example
             // A sibling settlement plug-in's part.
             var manager = new FlowBatchManager(MenuId, false);
             if (!manager.Update(out string err))
+            {
+                // A sibling plug-in does not go on after a failed load.
                 Console.WriteLine($"Update failed: {err}");
-            foreach (FlowBatchGroup group in manager.BatchGroups ?? Enumerable.Empty<IBatchGroup>())
+                return;
+            }
+            foreach (FlowBatchGroup group in manager.BatchGroups)
             {
                 Console.WriteLine($"Group {group.BatchGroupName} {group.GroupTime:HH:mm:ss}");
                 foreach (SettBatch batch in group.SettBatches.Values)
@@ -51,7 +55,7 @@ namespace SettleDomain.Example
 
             if (!manager.UpdateAllFlowStatus(out err))
                 Console.WriteLine($"UpdateAllFlowStatus failed: {err}");
-            foreach (FlowBatchGroup group in manager.BatchGroups ?? Enumerable.Empty<IBatchGroup>())
+            foreach (FlowBatchGroup group in manager.BatchGroups)
             {
                 foreach (var flow in group.SettBatches.Values.SelectMany(b => b.Flows.Values))
                     Console.WriteLine($"  {flow.FlowID}: {flow.FlowStatus}");

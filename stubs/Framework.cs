@@ -27,15 +27,10 @@ namespace PELVORIO.Framework
         public static UfcDic UfcDic { get; } = new UfcDic();
     }
 
-    /// <summary>The code tables the host loads; the host (or a test) adds the items.</summary>
+    /// <summary>The code tables the host loads; this stand-in loads none, so every look-up finds nothing.</summary>
     public class UfcDic
     {
         private readonly List<UfcDictionaryItem> items = new List<UfcDictionaryItem>();
-
-        public void Add(UfcDictionaryItem item)
-        {
-            lock (items) items.Add(item);
-        }
 
         private List<UfcDictionaryItem> Find(Func<UfcDictionaryItem, bool> match)
         {

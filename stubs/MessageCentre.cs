@@ -18,11 +18,9 @@ namespace TORREBEX.Communication
         public string TopicName { get; set; }
     }
 
-    /// <summary>Extra data delivered with a push: the topic it came on.</summary>
+    /// <summary>Extra data delivered with a push.</summary>
     public class SubscribeRecvData : IDisposable
     {
-        public string TopicName { get; set; }
-
         public void Dispose()
         {
         }
@@ -66,13 +64,10 @@ namespace TORREBEX.Communication
         private readonly Dictionary<string, int> topics = new Dictionary<string, int>();
         private int nextId;
 
-        public MC2Subscriber(string name)
+        public MC2Subscriber()
         {
-            Name = name;
             MessageBus.Add(this);
         }
-
-        public string Name { get; }
 
         public event OnReceivedPubMsgEventHandler OnPublished;
 
@@ -110,7 +105,7 @@ namespace TORREBEX.Communication
                 if (!topics.TryGetValue(topic, out id))
                     return 0;
             }
-            OnPublished?.Invoke(id, data, new SubscribeRecvData { TopicName = topic });
+            OnPublished?.Invoke(id, data, new SubscribeRecvData());
             return 1;
         }
 

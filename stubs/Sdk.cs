@@ -2,7 +2,8 @@
 // (PELVORIO.Wpf.Core.Threading): requests are packed, handed to a transport (the settlement
 // server stand-in), and the answer is unpacked into the response, one Parser call a row.
 using System;
-using System.Threading.Tasks;
+using System.Runtime.ExceptionServices;
+using System.Threading;
 using TORREBEX.Communication;
 
 namespace PELVORIO.Wpf.Core.Sdk
@@ -22,12 +23,9 @@ namespace PELVORIO.Wpf.Core.Sdk
     /// <summary>An error answered by the server.</summary>
     public class ApiException : Exception
     {
-        public ApiException(int errorNo, string message) : base(message)
+        public ApiException(string message) : base(message)
         {
-            ErrorNo = errorNo;
         }
-
-        public int ErrorNo { get; }
     }
 
     public class ApiHandler
@@ -56,13 +54,23 @@ namespace PELVORIO.Wpf.Core.Sdk
                 packer.EndPack();
                 data = packer.PackerBuffer;
             }
-            var call = Task.Run(() => transport(data));
-            if (!call.Wait(TimeSpan.FromMilliseconds(timeout)))
+            // The transport runs on a thread of its own, so no call parks a pool thread waiting on another.
+            byte[] answer = null;
+            Exception error = null;
+            var call = new Thread(() =>
+            {
+                try { answer = transport(data); }
+                catch (Exception ex) { error = ex; }
+            }) { IsBackground = true };
+            call.Start();
+            if (!call.Join(TimeSpan.FromMilliseconds(timeout)))
                 throw new TimeoutException($"功能号{request.FunctionNo}调用超时");
-            var unpacker = new T2UnPacker(call.Result);
+            if (error != null)
+                ExceptionDispatchInfo.Capture(error).Throw();
+            var unpacker = new T2UnPacker(answer);
             int errorNo = unpacker.GetInt(ErrorNoField, 0);
             if (errorNo != 0)
-                throw new ApiException(errorNo, unpacker.GetStr(ErrorInfoField));
+                throw new ApiException(unpacker.GetStr(ErrorInfoField));
             var response = new T();
             while (!unpacker.IsEOF)
             {

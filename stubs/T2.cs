@@ -218,8 +218,6 @@ namespace TORREBEX.Communication
 
         public int ColumnCount => names.Count;
 
-        public int RowCount => rows.Count;
-
         public void Next() => cursor++;
 
         public string GetColName(int index) => names[index];

@@ -22,7 +22,7 @@ namespace TORREBEX.WPF.Core
 
         public static IMC2Subscriber GetSubscriber(string name, int timeout)
         {
-            return new MC2Subscriber(name);
+            return new MC2Subscriber();
         }
 
         public static void LogError(string message, object detail = null)
@@ -75,7 +75,6 @@ namespace TORREBEX.WPF.Core
 
     public enum DockDirection
     {
-        LEFT,
         RIGHT
     }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
+using System.Text;
 using PELVORIO.Plugins.SettleDomain.Sdk.Model;
 using PELVORIO.Plugins.SettleDomain.Sdk.Request;
 using PELVORIO.Wpf.Core.Threading;
@@ -55,12 +56,15 @@ namespace PELVORIO.Plugins.SettleDomain.Tests
             Assert.Equal(new object[] { 10, 8001, '1', "pwd", "MAC:00-11", '4', 5, 300901, "SysInit", "系统初始化" },
                 new[] { "op_branch_no", "operator_no", "user_type", "op_password", "op_station", "op_entrust_way", "menu_id", "function_id", "flow_id", "flow_name" }.Select(f => got.Fields[f]).ToArray());
 
-            string sum1 = (string)got.Fields["InternalCheckSum"], sum2 = (string)Server.Received[1].Fields["InternalCheckSum"];
-            Assert.Matches("^02[0-9A-F]{128}$", sum1);
-            string paramHash = BitConverter.ToString(new SHA256Managed().ComputeHash((byte[])got.Fields["RealFuncParam"])).Replace("-", "");
-            Assert.Equal(paramHash, sum1.Substring(66));
-            Assert.Equal(sum1.Substring(0, 66), sum2.Substring(0, 66));
-            Assert.NotEqual(sum1.Substring(66), sum2.Substring(66));
+            // "02", the hash of the pipe-joined header, the hash of the parameter packet: each from what the server received.
+            string Hash(byte[] bytes) => BitConverter.ToString(new SHA256Managed().ComputeHash(bytes)).Replace("-", "");
+            foreach (var call in Server.Received)
+            {
+                string header = string.Join("|", new[] { "op_branch_no", "operator_no", "user_type", "op_password", "op_station", "op_entrust_way", "menu_id",
+                    "RealFuncId", "RealFuncName", "TargetSystemId", "TargetSubSystemId", "TargetNodeName", "RealFuncTimeOut", "CheckAccessFlag", "CallMode" }.Select(f => call.Fields[f]));
+                Assert.Equal("02" + Hash(Encoding.UTF8.GetBytes(header)) + Hash((byte[])call.Fields["RealFuncParam"]), call.Fields["InternalCheckSum"]);
+            }
+            Assert.NotEqual(got.Fields["InternalCheckSum"], Server.Received[1].Fields["InternalCheckSum"]);
         }
 
         [Fact]

@@ -48,11 +48,14 @@ namespace PELVORIO.Plugins.SettleDomain.Tests
             Assert.Equal(1, node.MainNode.NodeId);
             Assert.Equal(new[] { 3 }, node.BusiAvailableNode.AcctAvailableNodes.Select(n => n.NodeId));
 
+            // A disabled deploy alone keeps the account-node rules from being queried.
             Server.Rows(315031, Row("busin_flow", "1", "enable_status", "0"));
+            Assert.True(node.Update(9, out err), err);
+            Assert.Equal(1, Server.Received.Count(r => r.FunctionNo == 318504));
+
             Server.Rows(315020, Row("node_id", 2, "sysnode_status", "0"));
             Assert.False(node.Update(9, out err));
             Assert.Equal("未配置有效的清算节点", err);
-            Assert.Equal(1, Server.Received.Count(r => r.FunctionNo == 318504));
         }
 
         [Fact]
@@ -74,12 +77,14 @@ namespace PELVORIO.Plugins.SettleDomain.Tests
         [Fact]
         public void HeartBeatRaisesAfterMaxFailuresInARowAndStops()
         {
-            int calls = 0;
+            int calls = 0, failsInARow = 0, failsAtAlert = 0;
             bool failAll = false;
             Intercept = data =>
             {
                 // Two failures, then a success, until failAll: never MaxFailCount failures in a row.
-                if (Interlocked.Increment(ref calls) % 3 == 0 && !failAll)
+                bool success = Interlocked.Increment(ref calls) % 3 == 0 && !failAll;
+                failsInARow = success ? 0 : failsInARow + 1;
+                if (success)
                     Server.Rows(300902, Row("flow_status", "5"));
                 else
                     Server.Fail(300902, "连接断开");
@@ -87,21 +92,28 @@ namespace PELVORIO.Plugins.SettleDomain.Tests
             };
             var raised = new ManualResetEventSlim();
             string message = null;
-            var beat = new HeartBeat(9) { Interval = 20, MaxFailCount = 3 };
-            beat.HeartBeatException += msg => { message = msg; raised.Set(); };
+            var beat = new HeartBeat(9) { Interval = 50, MaxFailCount = 3 };
+            beat.HeartBeatException += msg => { message = msg; failsAtAlert = failsInARow; raised.Set(); };
             beat.Execute();
-
-            Assert.True(SpinWait.SpinUntil(() => calls >= 12, 5000));
-            Assert.False(raised.IsSet);
-            failAll = true;
-            Assert.True(raised.Wait(5000));
-            Assert.Equal("清算服务器连接异常，请检查。", message);
-            Assert.False(beat.HeartBeatState);
-            Thread.Sleep(100);
-            int stoppedAt = calls;
-            Thread.Sleep(200);
-            Assert.Equal(stoppedAt, calls);
-            Assert.Equal("SysInit", Server.Received.Last().Fields["flow_id"]);
+            try
+            {
+                Assert.True(SpinWait.SpinUntil(() => calls >= 12, 5000));
+                Assert.False(raised.IsSet);
+                failAll = true;
+                Assert.True(raised.Wait(5000));
+                Assert.Equal("清算服务器连接异常，请检查。", message);
+                Assert.Equal(3, failsAtAlert);
+                Assert.False(beat.HeartBeatState);
+                Thread.Sleep(100);
+                int stoppedAt = calls;
+                Thread.Sleep(200);
+                Assert.Equal(stoppedAt, calls);
+                Assert.Equal("SysInit", Server.Received.Last().Fields["flow_id"]);
+            }
+            finally
+            {
+                beat.Stop();
+            }
         }
 
         private class Item : CheckedItemBase

@@ -21,19 +21,21 @@ namespace PELVORIO.Plugins.SettleDomain.Tests
                 Row("busin_flow", "0", "busiflow_id", "Final", "busiflow_name", "完成"),
                 Row("busin_flow", "0", "busiflow_id", "Report", "busiflow_name", "报表"),
                 Row("busin_flow", "0", "busiflow_id", "Extra", "busiflow_name", "附加"));
+            // Begin time and batch number disagree (the later group has batch 1), and batch 3 comes before batch 2:
+            // the groups, the batches and the branches are each in order only through their own sort.
             Server.Rows(315083,
-                Row("sett_batch_no", 3, "group_name", "日终", "begin_time", 153000),
-                Row("sett_batch_no", 1, "group_name", "日初", "begin_time", 80000),
+                Row("sett_batch_no", 3, "group_name", "日初", "begin_time", 80000),
+                Row("sett_batch_no", 1, "group_name", "日终", "begin_time", 153000),
                 Row("sett_batch_no", 2, "group_name", "日初", "begin_time", 80000));
             Server.Rows(315084,
-                Row("sett_batch_no", 1, "busiflow_id", "Init"), Row("sett_batch_no", 2, "busiflow_id", "Report"), Row("sett_batch_no", 2, "busiflow_id", "Extra"),
-                Row("sett_batch_no", 3, "busiflow_id", "Final"), Row("sett_batch_no", 3, "busiflow_id", "Bank"),
-                Row("sett_batch_no", 3, "busiflow_id", "Acct"), Row("sett_batch_no", 3, "busiflow_id", "Prep"));
+                Row("sett_batch_no", 2, "busiflow_id", "Init"), Row("sett_batch_no", 3, "busiflow_id", "Report"), Row("sett_batch_no", 3, "busiflow_id", "Extra"),
+                Row("sett_batch_no", 1, "busiflow_id", "Final"), Row("sett_batch_no", 1, "busiflow_id", "Bank"),
+                Row("sett_batch_no", 1, "busiflow_id", "Acct"), Row("sett_batch_no", 1, "busiflow_id", "Prep"));
             Server.Rows(315085,
-                Row("sett_batch_no", 3, "busiflow_id", "Acct", "dep_sett_batch_no", 3, "dep_busiflow_id", "Prep"),
-                Row("sett_batch_no", 3, "busiflow_id", "Bank", "dep_sett_batch_no", 3, "dep_busiflow_id", "Prep"),
-                Row("sett_batch_no", 3, "busiflow_id", "Final", "dep_sett_batch_no", 3, "dep_busiflow_id", "Acct"),
-                Row("sett_batch_no", 3, "busiflow_id", "Final", "dep_sett_batch_no", 3, "dep_busiflow_id", "Bank"));
+                Row("sett_batch_no", 1, "busiflow_id", "Bank", "dep_sett_batch_no", 1, "dep_busiflow_id", "Prep"),
+                Row("sett_batch_no", 1, "busiflow_id", "Acct", "dep_sett_batch_no", 1, "dep_busiflow_id", "Prep"),
+                Row("sett_batch_no", 1, "busiflow_id", "Final", "dep_sett_batch_no", 1, "dep_busiflow_id", "Acct"),
+                Row("sett_batch_no", 1, "busiflow_id", "Final", "dep_sett_batch_no", 1, "dep_busiflow_id", "Bank"));
             Server.Rows(315023, Row("init_date", 20241216, "execute_date", 20241217));
             Server.Rows(110147, Row("next_trade_date", 20241218));
             Server.Rows(315020, Row("node_id", 1, "sysnode_status", "1"));
@@ -50,10 +52,10 @@ namespace PELVORIO.Plugins.SettleDomain.Tests
             var groups = manager.BatchGroups.Cast<FlowBatchGroup>().ToList();
             Assert.Equal(new[] { "日初", "日终" }, groups.Select(g => g.BatchGroupName));
             Assert.Equal(new TimeSpan(8, 0, 0), groups[0].GroupTime.TimeOfDay);
-            Assert.Equal(new[] { 1, 2 }, groups[0].SettBatches.Keys);
-            Assert.Equal(new[] { "Report", "Extra" }, manager.AllBatch[2].Flows.Keys);
+            Assert.Equal(new[] { 2, 3 }, groups[0].SettBatches.Keys);
+            Assert.Equal(new[] { "Report", "Extra" }, manager.AllBatch[3].Flows.Keys);
 
-            var sort = ((SettBatch)manager.AllBatch[3]).SortFlows.Cast<FlowModel>().ToList();
+            var sort = ((SettBatch)manager.AllBatch[1]).SortFlows.Cast<FlowModel>().ToList();
             Assert.Equal(new[] { "Prep", "BusinFlow", "Final" }, sort.Select(f => f.FlowID));
             Assert.Equal("Top Center Bottom", string.Join(" ", sort.Select(f => f.Layout)));
             Assert.Equal(new[] { "Acct", "Bank" }, sort[2].PreFlows.Select(f => f.FlowID));
@@ -70,8 +72,8 @@ namespace PELVORIO.Plugins.SettleDomain.Tests
         public void UpdateRefusesACycleAndAnEmptyBatchList()
         {
             Server.Rows(315085,
-                Row("sett_batch_no", 3, "busiflow_id", "Acct", "dep_sett_batch_no", 3, "dep_busiflow_id", "Final"),
-                Row("sett_batch_no", 3, "busiflow_id", "Final", "dep_sett_batch_no", 3, "dep_busiflow_id", "Acct"));
+                Row("sett_batch_no", 1, "busiflow_id", "Acct", "dep_sett_batch_no", 1, "dep_busiflow_id", "Final"),
+                Row("sett_batch_no", 1, "busiflow_id", "Final", "dep_sett_batch_no", 1, "dep_busiflow_id", "Acct"));
             var cycle = Assert.Throws<ArgumentException>(() => new FlowBatchManager(1001, false).Update(out _));
             Assert.Equal("流程配置异常，发现循环引用。", cycle.Message);
 
@@ -86,18 +88,18 @@ namespace PELVORIO.Plugins.SettleDomain.Tests
             var manager = new FlowBatchManager(1001, false);
             Assert.True(manager.Update(out string err), err);
             Server.Rows(315004,
-                Row("@sett_batch_no", 1, "busiflow_id", "Init", "status", "5", "begin_date", 20241217, "begin_time", 80001, "end_date", 20241217, "end_time", 80105),
-                Row("@sett_batch_no", 2, "busiflow_id", "Report", "status", "5"),
-                Row("@sett_batch_no", 2, "busiflow_id", "Extra", "status", "2"),
-                Row("@sett_batch_no", 3, "busiflow_id", "Prep", "status", "5"),
-                Row("@sett_batch_no", 3, "busiflow_id", "Acct", "status", "3"),
-                Row("@sett_batch_no", 3, "busiflow_id", "Bank", "status", "2"),
-                Row("@sett_batch_no", 3, "busiflow_id", "Final", "status", "0"));
+                Row("@sett_batch_no", 2, "busiflow_id", "Init", "status", "5", "begin_date", 20241217, "begin_time", 80001, "end_date", 20241217, "end_time", 80105),
+                Row("@sett_batch_no", 3, "busiflow_id", "Report", "status", "5"),
+                Row("@sett_batch_no", 3, "busiflow_id", "Extra", "status", "2"),
+                Row("@sett_batch_no", 1, "busiflow_id", "Prep", "status", "5"),
+                Row("@sett_batch_no", 1, "busiflow_id", "Acct", "status", "3"),
+                Row("@sett_batch_no", 1, "busiflow_id", "Bank", "status", "2"),
+                Row("@sett_batch_no", 1, "busiflow_id", "Final", "status", "0"));
 
             Assert.True(manager.UpdateAllFlowStatus(out err), err);
             IFlow Flow(int batch, string id) => manager.AllBatch[batch].Flows[id];
-            Assert.Equal("Finished Failed Play Normal", string.Join(" ", new[] { "Prep", "Acct", "Bank", "Final" }.Select(id => Flow(3, id).FlowStatus)));
-            var init = (FlowModel)Flow(1, "Init");
+            Assert.Equal("Finished Failed Play Normal", string.Join(" ", new[] { "Prep", "Acct", "Bank", "Final" }.Select(id => Flow(1, id).FlowStatus)));
+            var init = (FlowModel)Flow(2, "Init");
             Assert.Equal(new DateTime(2024, 12, 17, 8, 0, 1), init.StartTime);
             Assert.Equal(new DateTime(2024, 12, 17, 8, 1, 5), init.EndTime);
             Assert.Equal(20241217, (int)Server.Received.Last(r => r.FunctionNo == 315004).Fields["execute_date"]);

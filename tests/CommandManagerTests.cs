@@ -68,6 +68,18 @@ namespace PELVORIO.Plugins.SettleDomain.Tests
         }
 
         [Fact]
+        public void NodeServiceAnswersAreReadUnderTheNodeServiceNames()
+        {
+            Server.Rows(300903, Row("flow_id", "DataDeal", "sub_flow_id", "D1", "sub_flow_name", "读文件", "sub_flow_param", "{}"));
+            var sub = Run(SettleDomainContext.CommandManager.RealSubFlowInfoQueryCommand, new RealSubFlowInfoQueryRequest { MenuId = 1, FlowId = "DataDeal" }).Result.Single();
+            Assert.Equal(new[] { "DataDeal", "D1", "读文件", "{}" }, new[] { sub.FlowId, sub.SubFlowId, sub.SubFlowName, sub.SubFlowParam });
+
+            Server.Rows(300911, Row("flow_id", "DataDeal", "sub_flow_id", "D1", "sub_flow_name", "读文件", "check_result", "文件未到", "param_data", "{}"));
+            var check = Run(SettleDomainContext.CommandManager.CheckFlowCommand, new CheckFlowResquest { MenuId = 1, FlowId = "DataDeal" }).Result.Single();
+            Assert.Equal(new[] { "DataDeal", "D1", "读文件", "文件未到", "{}" }, new[] { check.FlowId, check.SubFlowId, check.SubFlowName, check.CheckResult, check.ParamData });
+        }
+
+        [Fact]
         public void StockCheckQueryPullsPagesUntilAShortOne()
         {
             Server.Rows(314012, Enumerable.Range(0, 5).Select(i => Row("row_index", i, "stock_code", "60000" + i)).ToArray());

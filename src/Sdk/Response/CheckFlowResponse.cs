@@ -32,9 +32,9 @@ namespace PELVORIO.Plugins.SettleDomain.Sdk.Response
         {
             var model = new CheckFlowModel
             {
-                FlowId = unpacker.GetStr("busiflow_id"),
-                SubFlowId = unpacker.GetStr("sub_businflow_id"),
-                SubFlowName = unpacker.GetStr("sub_businflow_name"),
+                FlowId = unpacker.GetStr("flow_id"),
+                SubFlowId = unpacker.GetStr("sub_flow_id"),
+                SubFlowName = unpacker.GetStr("sub_flow_name"),
                 CheckResult = unpacker.GetStr("check_result"),
                 ParamData = unpacker.GetStr("param_data")
             };

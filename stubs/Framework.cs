@@ -2,7 +2,6 @@
 // handler, the system name, the code tables, the infrastructure interfaces and the login event.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using PELVORIO.Framework.Models.LocalStorage;
 using PELVORIO.Wpf.Core.Sdk;
 
@@ -30,20 +29,13 @@ namespace PELVORIO.Framework
     /// <summary>The code tables the host loads; this stand-in loads none, so every look-up finds nothing.</summary>
     public class UfcDic
     {
-        private readonly List<UfcDictionaryItem> items = new List<UfcDictionaryItem>();
+        public List<UfcDictionaryItem> GetSysDictionaryByDictEntry(string dictEntry) => new List<UfcDictionaryItem>();
 
-        private List<UfcDictionaryItem> Find(Func<UfcDictionaryItem, bool> match)
-        {
-            lock (items) return items.Where(match).ToList();
-        }
+        public UfcDictionaryItem GetSysDictionaryByDictEntry(string dictEntry, string subEntry) => null;
 
-        public List<UfcDictionaryItem> GetSysDictionaryByDictEntry(string dictEntry) => Find(i => i.DictEntry == dictEntry);
+        public List<UfcDictionaryItem> GetSysDictionaryByEnglishName(string englishName) => new List<UfcDictionaryItem>();
 
-        public UfcDictionaryItem GetSysDictionaryByDictEntry(string dictEntry, string subEntry) => Find(i => i.DictEntry == dictEntry && i.SubEntry == subEntry).FirstOrDefault();
-
-        public List<UfcDictionaryItem> GetSysDictionaryByEnglishName(string englishName) => Find(i => i.EnglishName == englishName);
-
-        public UfcDictionaryItem GetSysDictionaryByEnglishName(string englishName, string subEntry) => Find(i => i.EnglishName == englishName && i.SubEntry == subEntry).FirstOrDefault();
+        public UfcDictionaryItem GetSysDictionaryByEnglishName(string englishName, string subEntry) => null;
     }
 
     public static class Utility
@@ -66,8 +58,6 @@ namespace PELVORIO.Framework.Models.LocalStorage
 {
     public class UfcDictionaryItem
     {
-        public string DictEntry { get; set; }
-        public string EnglishName { get; set; }
         public string SubEntry { get; set; }
         public string DictPrompt { get; set; }
     }

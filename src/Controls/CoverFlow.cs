@@ -95,16 +95,16 @@ namespace PELVORIO.Plugins.SettleDomain.Controls
 
         private static void OnItemsSourceChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            // A null source returns early, leaving the old containers on screen. This handler
-            // dereferences PART_Grid, so a source assigned before the template is applied fails.
-            if (d is CoverFlow valControl && e.NewValue != null)
+            // A null source only clears the old containers. Before the template is applied there
+            // is no PART_Grid yet; OnApplyTemplate builds the containers for the source then.
+            if (d is CoverFlow valControl && valControl.PART_Grid != null)
             {
                 //清空原有显示
                 valControl.PART_Grid.Children.Clear();
                 // When the index is already 0, setting it again raises no change callback, so the
                 // layout is run directly instead. This ensures layout runs exactly once in both
                 // cases.
-                if (valControl.ItemTemplate != null)
+                if (valControl.ItemTemplate != null && e.NewValue != null)
                 {
                     int index = 0;
                     foreach (object itemData in e.NewValue as IEnumerable)
@@ -244,6 +244,8 @@ namespace PELVORIO.Plugins.SettleDomain.Controls
             PART_Grid = Tools.FindFirstVisualChild<Grid>(this, "PART_Grid");
             PART_UpBtn = Tools.FindFirstVisualChild<HsButton>(this, "PART_UpBtn");
             PART_DownBtn = Tools.FindFirstVisualChild<HsButton>(this, "PART_DownBtn");
+            // A source assigned before the template was applied gets its containers now.
+            OnItemsSourceChanged(this, new DependencyPropertyChangedEventArgs(ItemsSourceProperty, null, ItemsSource));
             if (PART_UpBtn != null && PART_DownBtn != null)
             {
                 PART_UpBtn.Click += (s, e) =>

@@ -30,6 +30,8 @@ namespace PELVORIO.Plugins.SettleDomain.Controls
         private ObservableCollection<DataGroupViewColumn> _appendcolumns;
         //附加列与Gridview列的对应
         private IDictionary<AppendColumn, DataGroupViewColumn> _diccolumns;
+        //附加列集合变化的处理（替换集合时从旧集合上移除）
+        private NotifyCollectionChangedEventHandler _appendcolumnshandler;
         #endregion
 
         #region ctor
@@ -499,10 +501,11 @@ namespace PELVORIO.Plugins.SettleDomain.Controls
             if (view != null)
             {
                 // Columns of the previous collection leave the view but stay cached in
-                // _diccolumns.
+                // _diccolumns, and later edits of that collection no longer reach the view.
                 var oldvalue = e.OldValue as ObservableCollection<AppendColumn>;
                 if (oldvalue != null)
                 {
+                    oldvalue.CollectionChanged -= view._appendcolumnshandler;
                     foreach (AppendColumn col in oldvalue)
                     {
                         if (view._diccolumns.ContainsKey(col))
@@ -543,11 +546,23 @@ namespace PELVORIO.Plugins.SettleDomain.Controls
 
 
                     //订阅附加列集合的变化
-                    newValue.CollectionChanged += delegate (object s, NotifyCollectionChangedEventArgs args)
+                    view._appendcolumnshandler = delegate (object s, NotifyCollectionChangedEventArgs args)
                     {
                         // Keeps the view in step with later changes to this collection. Adds run
                         // before removes, so a Replace first appends the new column and then drops
-                        // the old one.
+                        // the old one. A moved column is already shown and keeps its place; a
+                        // Reset (Clear) carries no old items, so every appended column leaves.
+                        if (args.Action == NotifyCollectionChangedAction.Move)
+                        {
+                            return;
+                        }
+                        if (args.Action == NotifyCollectionChangedAction.Reset)
+                        {
+                            foreach (DataGroupViewColumn column in view._appendcolumns.ToList())
+                            {
+                                view._appendcolumns.Remove(column);
+                            }
+                        }
                         if (args.NewItems != null)
                         {
                             foreach (AppendColumn col in args.NewItems.Cast<AppendColumn>())
@@ -583,6 +598,7 @@ namespace PELVORIO.Plugins.SettleDomain.Controls
                             }
                         }
                     };
+                    newValue.CollectionChanged += view._appendcolumnshandler;
                 }
             }
         }
@@ -803,8 +819,12 @@ namespace PELVORIO.Plugins.SettleDomain.Controls
                             }
                         }
 
-                        // A null direction adds nothing, so after a clear the view is left
-                        // unsorted.
+                        // A null direction adds nothing and drops this path's kept description,
+                        // so the view no longer sorts by this column.
+                        if (listSortDirection == null && sortPropPresent >= 0)
+                        {
+                            view.SortDescriptions.RemoveAt(sortPropPresent);
+                        }
                         if (listSortDirection != null)
                         {
                             SortDescription oSortDesc = new SortDescription(sortPath, listSortDirection.Value);

@@ -48,10 +48,16 @@ namespace PELVORIO.Plugins.SettleDomain.Tests
             Assert.Equal(1, node.MainNode.NodeId);
             Assert.Equal(new[] { 3 }, node.BusiAvailableNode.AcctAvailableNodes.Select(n => n.NodeId));
 
-            // A disabled deploy alone keeps the account-node rules from being queried.
+            // A disabled deploy alone keeps the account-node rules from being queried: every available node serves accounts.
             Server.Rows(315031, Row("busin_flow", "1", "enable_status", "0"));
             Assert.True(node.Update(9, out err), err);
             Assert.Equal(1, Server.Received.Count(r => r.FunctionNo == 318504));
+            Assert.Equal(new[] { 1, 3 }, node.BusiAvailableNode.AcctAvailableNodes.Select(n => n.NodeId));
+
+            Server.Rows(315031, Row("busin_flow", "1", "enable_status", "1"));
+            Server.Fail(318504, "规则查询失败");
+            Assert.False(node.Update(9, out err));
+            Assert.StartsWith("规则查询失败", err);
 
             Server.Rows(315020, Row("node_id", 2, "sysnode_status", "0"));
             Assert.False(node.Update(9, out err));
@@ -109,6 +115,13 @@ namespace PELVORIO.Plugins.SettleDomain.Tests
                 Thread.Sleep(200);
                 Assert.Equal(stoppedAt, calls);
                 Assert.Equal("SysInit", Server.Received.Last().Fields["flow_id"]);
+
+                // Resumed, each tick sends one query.
+                beat.Interval = 1000;
+                beat.Execute();
+                Assert.True(SpinWait.SpinUntil(() => calls > stoppedAt, 3000));
+                Thread.Sleep(300);
+                Assert.Equal(stoppedAt + 1, calls);
             }
             finally
             {
@@ -134,9 +147,17 @@ namespace PELVORIO.Plugins.SettleDomain.Tests
 
             protected override string IndexTableName => "stock_check_idx";
 
-            protected override ITaskResult ClearIndexTable(int settId) => new TaskResult();
+            public string ClearError;
 
-            protected override ITaskResult InsertIndexTable(int settId) => new TaskResult();
+            public int Inserts;
+
+            protected override ITaskResult ClearIndexTable(int settId) => new TaskResult { IsError = ClearError != null, ErrorInfo = ClearError };
+
+            protected override ITaskResult InsertIndexTable(int settId)
+            {
+                Interlocked.Increment(ref Inserts);
+                return new TaskResult();
+            }
 
             protected override ITaskResult<List<Item>> GetSectionDatas(Section section) => new TaskResult<List<Item>>
             {
@@ -163,6 +184,21 @@ namespace PELVORIO.Plugins.SettleDomain.Tests
             Assert.Equal(Enumerable.Range(30, 20), second.Select(i => i.RowIndex));
             Assert.All(second, i => Assert.Equal(2, i.NodeId));
             Assert.Equal("stock_check_idx", Server.Received.Last().Fields["table_name"]);
+
+            var failing = new Provider(new List<SettNode> { new SettNode { NodeId = 1 } }) { ClearError = "清空索引表失败" };
+            Assert.Equal("清空索引表失败", Assert.ThrowsAny<Exception>(() => failing.Initialized()).Message);
+            Assert.False(failing.IsInit);
+            Assert.Equal(0, failing.Inserts);
+        }
+
+        [Fact]
+        public void SubFlowStatusIsNewWhenItsChangeIsAnnounced()
+        {
+            var sub = new SubFlowModel();
+            FlowStatus seen = FlowStatus.Normal;
+            sub.PropertyChanged += (s, e) => seen = sub.SubFlowStatus;
+            sub.SubFlowStatus = FlowStatus.Play;
+            Assert.Equal(FlowStatus.Play, seen);
         }
 
         [Fact]

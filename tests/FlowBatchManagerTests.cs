@@ -69,17 +69,51 @@ namespace PELVORIO.Plugins.SettleDomain.Tests
         }
 
         [Fact]
+        public void UpdateKeepsTheFlowsAfterAJoinWhenTheLastBranchEndsEarly()
+        {
+            Server.Rows(315084, Row("sett_batch_no", 2, "busiflow_id", "Init"), Row("sett_batch_no", 3, "busiflow_id", "Report"),
+                Row("sett_batch_no", 1, "busiflow_id", "Final"), Row("sett_batch_no", 1, "busiflow_id", "Bank"),
+                Row("sett_batch_no", 1, "busiflow_id", "Acct"), Row("sett_batch_no", 1, "busiflow_id", "Prep"), Row("sett_batch_no", 1, "busiflow_id", "Extra"));
+            Server.Rows(315085,
+                Row("sett_batch_no", 1, "busiflow_id", "Bank", "dep_sett_batch_no", 1, "dep_busiflow_id", "Prep"),
+                Row("sett_batch_no", 1, "busiflow_id", "Acct", "dep_sett_batch_no", 1, "dep_busiflow_id", "Prep"),
+                Row("sett_batch_no", 1, "busiflow_id", "Extra", "dep_sett_batch_no", 1, "dep_busiflow_id", "Prep"),
+                Row("sett_batch_no", 1, "busiflow_id", "Final", "dep_sett_batch_no", 1, "dep_busiflow_id", "Acct"),
+                Row("sett_batch_no", 1, "busiflow_id", "Final", "dep_sett_batch_no", 1, "dep_busiflow_id", "Bank"));
+            var manager = new FlowBatchManager(1001, false);
+            Assert.True(manager.Update(out string err), err);
+            var sort = ((SettBatch)manager.AllBatch[1]).SortFlows.ToList();
+            Assert.Equal(new[] { "Prep", "BusinFlow", "Final" }, sort.Select(f => f.FlowID));
+            Assert.Equal(new[] { "Extra", "Acct", "Bank" }, sort[1].Children.Select(b => b.Children.Single().FlowID));
+        }
+
+        [Fact]
         public void UpdateRefusesACycleAndAnEmptyBatchList()
         {
+            var manager = new FlowBatchManager(1001, false);
+            Assert.False(manager.UpdateAllFlowStatus(out string err));
+            Assert.Equal("批次信息未加载", err);
+            Assert.True(manager.Update(out err), err);
+
             Server.Rows(315085,
                 Row("sett_batch_no", 1, "busiflow_id", "Acct", "dep_sett_batch_no", 1, "dep_busiflow_id", "Final"),
                 Row("sett_batch_no", 1, "busiflow_id", "Final", "dep_sett_batch_no", 1, "dep_busiflow_id", "Acct"));
             var cycle = Assert.Throws<ArgumentException>(() => new FlowBatchManager(1001, false).Update(out _));
             Assert.Equal("流程配置异常，发现循环引用。", cycle.Message);
+            // A cycle between two other batches, reached from batch 1 through a cross-batch dependency.
+            Server.Rows(315085,
+                Row("sett_batch_no", 1, "busiflow_id", "Final", "dep_sett_batch_no", 2, "dep_busiflow_id", "P"),
+                Row("sett_batch_no", 2, "busiflow_id", "P", "dep_sett_batch_no", 3, "dep_busiflow_id", "Q"),
+                Row("sett_batch_no", 3, "busiflow_id", "Q", "dep_sett_batch_no", 2, "dep_busiflow_id", "P"));
+            cycle = Assert.Throws<ArgumentException>(() => new FlowBatchManager(1001, false).Update(out _));
+            Assert.Equal("流程配置异常，发现循环引用。", cycle.Message);
 
+            // A failed reload leaves no groups behind, and there is then nothing to refresh.
             Server.Rows(315083);
-            Assert.False(new FlowBatchManager(1001, false).Update(out string err));
+            Assert.False(manager.Update(out err));
             Assert.Equal("批次信息配置不存在", err);
+            Assert.Null(manager.BatchGroups);
+            Assert.False(manager.UpdateAllFlowStatus(out err));
         }
 
         [Fact]

@@ -357,21 +357,27 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                 return;
             }
 
-            if (this.nodeInfos is null)
+            if (!(this.nodeInfos?.Count > 0))
             {
-                if (nodeInfos?.Count <= 0)
-                {
-                    throw new CheckedProviderException("获取不到任何节点!");
-                }
+                throw new CheckedProviderException("获取不到任何节点!");
             }
 
             // Each node's index is cleared and then refilled; the pages are built only after all
-            // nodes finish, so the row counts reflect the new index.
+            // nodes finish, so the row counts reflect the new index. A failed clear skips that
+            // node's insert, and any failure is thrown before the pages are built.
+            string error = null;
             Parallel.ForEach(this.nodeInfos, new ParallelOptions() { MaxDegreeOfParallelism = 8 }, node =>
             {
-                this.ClearIndexTable(node.SettNode.NodeId);
-                this.InsertIndexTable(node.SettNode.NodeId);
+                var result = this.ClearIndexTable(node.SettNode.NodeId);
+                if (!result.IsError)
+                    result = this.InsertIndexTable(node.SettNode.NodeId);
+                if (result.IsError)
+                    error = result.ErrorInfo;
             });
+            if (error != null)
+            {
+                throw new CheckedProviderException(error);
+            }
 
             this.BuildPagesConfig();
             this.IsInit = true;

@@ -95,7 +95,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
         {
             errorMsg = "";
             // Both maps are cleared before the new data is loaded, so a failed update leaves them
-            // empty rather than holding old entries.
+            // empty rather than holding old entries, and it drops the old groups too.
             this.allBatch.Clear();
             this.stepInfos.Clear();
 
@@ -147,6 +147,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                 if (task.Result.IsError)
                 {
                     errorMsg = task.Result.ErrorInfo;
+                    this.BatchGroups = null;
                     return false;
                 }
             }
@@ -163,8 +164,8 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                         BusinFlowId      = stepInfo.BusinFlowId,
                         BusinFlowName    = stepInfo.BusinFlowName,
                         BusinFlowCaption = stepInfo.BusinFlowCaption,
-                        DllName          = stepInfo.DllName.Trim(),
-                        AssemblyEntry    = stepInfo.AssemblyEntry.Trim(),
+                        DllName          = stepInfo.DllName?.Trim(),
+                        AssemblyEntry    = stepInfo.AssemblyEntry?.Trim(),
                     };
                     if (!string.IsNullOrWhiteSpace(si.DllName))
                     {
@@ -282,9 +283,8 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             errorMsg = "";
             IList<Task<ITaskResult>> tasks = new List<Task<ITaskResult>>();
 
-            // This throws if Update has never assigned BatchGroups, because the field is still
-            // null.
-            if (this.batchGroups.Count() > 0)
+            // Without a successful Update there are no groups, and nothing to refresh.
+            if (this.batchGroups?.Count() > 0)
             {
                 foreach (IBatch batch in this.AllBatch.Values)
                 {
@@ -302,6 +302,11 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                         return taskRes;
                     }));
                 }
+            }
+            else
+            {
+                errorMsg = "批次信息未加载";
+                return false;
             }
 
             // 等待线程完成

@@ -42,10 +42,6 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             this.AppendColumns = new ObservableCollection<AppendColumn>();
             this.m_GroupSubFlows = new Dictionary<FlowStatus, GroupItem<FlowStatus, SubFlowModel>>();
 
-            // This subscription is made in the constructor, but ClosePluginCommand removes it, and
-            // OpenedPlugin does not add it back.
-            SettleDomainContext.FlowMC.HeartBeat.HeartBeatException += HeartBeat_HeartBeatException;
-
             //子流程执行计时
             this.Timer = new Timer() { Interval = 1000, AutoReset = true };
             // Runs on a thread-pool thread. It shares the SubFlows lock with the push handler, so
@@ -281,6 +277,8 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             this.IsActive = true;
             this.IsOpened = true;
             this.SelectedIndex = 0;
+            // Subscribed on each open, since ClosePluginCommand removes it.
+            SettleDomainContext.FlowMC.HeartBeat.HeartBeatException += HeartBeat_HeartBeatException;
             this.AddAppedColumns(this.AppendColumns);
 
             // QueryData must fill SubFlows before the handlers are subscribed; otherwise pushes
@@ -639,8 +637,8 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             var subFlowParam = subFlow.SubFlowParam as IDictionary<string, object>;
             if (subFlowParam != null)
             {
-                // Only parameters shown as a column, by binding or by sort path, are searched; the
-                // first such parameter decides the result, even if it does not match.
+                // Only parameters shown as a column, by binding or by sort path, are searched; any
+                // of them that matches is enough.
                 foreach (var item in subFlowParam)
                 {
                     var bindingField = "SubFlowParam." + item.Key;
@@ -648,11 +646,11 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                     {
                         if (!string.IsNullOrEmpty(column.BindingField) && bindingField == column.BindingField)
                         {
-                            return item.Value.ToString().ToUpper().Contains(upperText);
+                            if (item.Value.ToString().ToUpper().Contains(upperText)) return true;
                         }
                         else if (!string.IsNullOrEmpty(column.SortMemberPath) && bindingField == column.SortMemberPath)
                         {
-                            return item.Value.ToString().ToUpper().Contains(upperText);
+                            if (item.Value.ToString().ToUpper().Contains(upperText)) return true;
                         }
 
                     }

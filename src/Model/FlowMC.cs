@@ -192,13 +192,16 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             IT2UnPacker unPacker = UcfContext.T2.GetT2UnPacker(data);
             if (unPacker.IsEmpty)
             {
+                UcfContext.T2.ReleaseT2UnPacker(unPacker);
+                appendData.Dispose();
                 return;
             }
             // Pushes whose subscription id has no callback, for example after actions were
-            // cleared, are ignored.
-            if (actions.ContainsKey(subscribeID))
+            // cleared or dropped by Dispose, are ignored.
+            Action<IT2UnPacker> action = null;
+            if (actions?.TryGetValue(subscribeID, out action) == true)
             {
-                actions[subscribeID](unPacker);
+                action(unPacker);
             }
             UcfContext.T2.ReleaseT2UnPacker(unPacker);
             appendData.Dispose();
@@ -335,6 +338,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                                         f.FlowStatus = FlowStatus.Normal;
                                         f.Ordinal = 0;
                                         f.McIndexNo = 0;
+                                        f.ProgressValue = 0;
                                         f.FlowStatusChar = '0';
                                         f.StartTime = default(DateTime);
                                         f.EndTime = default(DateTime);

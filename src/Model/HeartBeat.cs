@@ -98,9 +98,11 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             //	达到预设值，回调委托
             if (Count >= MaxFailCount)
             {
-                // Polling halts after the alert and resumes only through another Execute call.
+                // Polling halts after the alert and resumes only through another Execute call,
+                // which attaches this handler again.
                 state = false;
                 timer.Stop();        
+                timer.Elapsed -= Elapsed;
                 if(MsgCount <= 1 )
                 {
 

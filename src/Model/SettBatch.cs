@@ -87,16 +87,17 @@ namespace PELVORIO.Plugins.SettleDomain.Model
 
         /// <summary>
         /// Flows and SortFlows are replaced only when DealFlows succeeds; with null or empty batch
-        /// items the previous flows stay in place. FlowSort throws on a dependency cycle, and by
-        /// then the flow field has already been replaced.
+        /// items the previous flows stay in place. FlowSort throws on a dependency cycle, before
+        /// either is replaced.
         /// </summary>
         internal void Deal(IDictionary<string, StepInfo> steps, IEnumerable<BatchItem> batchItems, IEnumerable<BatchDep> batchDeps)
         {
             Dictionary<string, IFlow> flows;
             if (DealFlows(steps, batchItems, out flows))
             {
+                var sortFlows = FlowSort(batchDeps, flows);
                 this.flows = flows;
-                this.SortFlows = FlowSort(batchDeps, this.flows);
+                this.SortFlows = sortFlows;
             }
         }
 
@@ -339,9 +340,9 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                     flow.FlowStatusChanged += ((FlowModel)one).OnFlowStatusChanged;
                     businflow.Children.Add(one);
 
-                    // Only the join node returned for the last branch is kept, and aggregation
+                    // The join node of the last branch that reaches one is kept, and aggregation
                     // continues from there.
-                    end = AssembleChildren(item, one.Children, flows, deps);
+                    end = AssembleChildren(item, one.Children, flows, deps) ?? end;
 
                     foreach (var succ in one.Children)
                     {
@@ -464,10 +465,15 @@ namespace PELVORIO.Plugins.SettleDomain.Model
         /// <param name="deps"></param>
         /// <param name="sourceDep"></param>
         /// <returns></returns>
-        private IFlow GetDependFlowsByDep(IFlow flow, IDictionary<string, IFlow> flowModels, IEnumerable<BatchDep> deps, BatchDep sourceDep)
+        private IFlow GetDependFlowsByDep(IFlow flow, IDictionary<string, IFlow> flowModels, IEnumerable<BatchDep> deps, BatchDep sourceDep, ISet<BatchDep> path = null)
         {
-            // Direct hits back in this batch are checked before recursing. This recursion has no
-            // visited set, so a cross-batch cycle would not terminate.
+            // Direct hits back in this batch are checked before recursing. The dependencies on the
+            // current recursion path are kept, so meeting one again is a cross-batch cycle.
+            path = path ?? new HashSet<BatchDep>();
+            if (!path.Add(sourceDep))
+            {
+                throw new ArgumentException("流程配置异常，发现循环引用。");
+            }
             IEnumerable<BatchDep> batchDeps = deps.Where(x => (x.BatchNo == sourceDep.DepBatchNo) && (x.BusiflowId == sourceDep.DepBusiflowId));
             if (batchDeps != null)
             {
@@ -484,13 +490,14 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                 }
                 foreach (BatchDep dep in batchDeps)
                 {
-                    var fla = GetDependFlowsByDep(flow, flowModels, deps, dep);
+                    var fla = GetDependFlowsByDep(flow, flowModels, deps, dep, path);
                     if (fla != null)
                     {
                         return fla;
                     }
                 }
             }
+            path.Remove(sourceDep);
             return null;
         }
 

@@ -98,7 +98,11 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                             }));
                         }
                         Task.WaitAll(tasks.ToArray());
-
+                        var failed = tasks.FirstOrDefault(i => i.Result.IsError);
+                        if (failed != null)
+                        {
+                            isSucc = false;errMsg = failed.Result.ErrorInfo;
+                        }
                     }
                 }
                  
@@ -131,11 +135,13 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                         Nodes = res.Result;
                         AvailableNodes = res.Result?.Where(i => i.SysNodeStatus == '1')?.ToList();
                         MainNode = AvailableNodes?.FirstOrDefault();
+                        // Every available node serves accounts unless the account node rules
+                        // narrow them down.
+                        BusiAvailableNode.AcctAvailableNodes = AvailableNodes;
                         if (AvailableNodes == null || AvailableNodes.Count == 0)
                         {
                             isSucc = false;
                             msg = "未配置有效的清算节点";
-                            BusiAvailableNode.AcctAvailableNodes = AvailableNodes;
                             return;
                         }
                     }
@@ -158,11 +164,12 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             SettleDomainContext.CommandManager.F318504_Command.ExecuteSync(new F318504_Request { MenuId = menuid },
                 res =>
                 {
+                    isSucc = !res.IsError;
                     if (!res.IsError)
                     {
                         var acctrule = res.Result?.Where(p => { return p.NodeMatchRule == '8'; });
                         var acctNodes = new List<SettNode>();
-                        foreach (var rule in acctrule)
+                        foreach (var rule in acctrule ?? Enumerable.Empty<SettNodeRule>())
                         {
                             var rulenode = AvailableNodes.FirstOrDefault(p => { return p.NodeId == rule.NodeId; });
                             // Rules naming a node that is not available are dropped. Repeated

@@ -61,10 +61,11 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             get { return subFlowStatus; }
             set
             {
-                // The event is raised with the new and old values before the field is updated, so
-                // the base class sees the old value in the field too.
-                OnPropertyChanged("SubFlowStatus", value, subFlowStatus);
+                // The event carries the new and old values and is raised after the field is
+                // updated, so a handler reading SubFlowStatus sees the new value.
+                var old = subFlowStatus;
                 subFlowStatus = value;
+                OnPropertyChanged("SubFlowStatus", value, old);
             }
         }
         private double subFlowProgress;
@@ -156,9 +157,11 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             set
             {
                 executeTime = value;
-                // Only the Minute and Second parts are used, so hours are dropped. For example,
-                // 1h02m05s shows as "2分5秒", and anything under one second shows "小于1秒".
-                if (value.Minute > 0)
+                // For example, 1h02m05s shows as "1小时2分5秒", 2m05s as "2分5秒", and anything
+                // under one second shows "小于1秒".
+                if (value.Hour > 0)
+                    ExecuteTimeStr = $"{executeTime.Hour}小时{executeTime.Minute}分{executeTime.Second}秒";
+                else if (value.Minute > 0)
                     ExecuteTimeStr = $"{executeTime.Minute}分{executeTime.Second}秒";
                 else
                     ExecuteTimeStr = value.Second==0?"小于1秒": $"{executeTime.Second}秒";

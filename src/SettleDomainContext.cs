@@ -208,10 +208,10 @@ namespace PELVORIO.Plugins.SettleDomain
 			if (FlowLogs != null && item != null)
 			{
 				int index = FlowLogs.Count;
-				// Key is the log date as yyyyMMdd followed by LogId, compared as ordinal-ish text,
-				// so id "9" sorts above "10" on the same day.
-				string log = $"{item.LogTime:yyyyMMdd}{item.LogId}";
-				T val = FlowLogs.FirstOrDefault((T i) => $"{i.LogTime:yyyyMMdd}{i.LogId}".CompareTo(log) < 0);
+				// Key is the log date as yyyyMMdd followed by LogId padded with zeros to a fixed
+				// width, so id "10" sorts above "9" on the same day.
+				string log = $"{item.LogTime:yyyyMMdd}{item.LogId?.PadLeft(20, '0')}";
+				T val = FlowLogs.FirstOrDefault((T i) => $"{i.LogTime:yyyyMMdd}{i.LogId?.PadLeft(20, '0')}".CompareTo(log) < 0);
 				if (val != null)
 				{
 					index = FlowLogs.IndexOf(val);
@@ -306,6 +306,7 @@ namespace PELVORIO.Plugins.SettleDomain
 							Filter = "CSV (逗号分隔)(*.csv)|*.csv",
 							FileName = "日志" + DateTime.Now.ToString("yyyyMMddHHmmss")
 						};
+						using (saveFileDialog)
 						if (saveFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 						{
 							StringBuilder stringBuilder = new StringBuilder();
@@ -400,14 +401,14 @@ namespace PELVORIO.Plugins.SettleDomain
 		}
 
 		/// <summary>
-		/// Quotes values containing a comma, e.g. a,b becomes "a,b", then adds a comma separator or
-		/// CRLF for the last column; embedded quotes are not doubled.
+		/// Quotes values containing a comma, a quote or a line break, e.g. a,b becomes "a,b", with
+		/// embedded quotes doubled, then adds a comma separator or CRLF for the last column.
 		/// </summary>
 		private static void FormatContent(ref string value, bool isLast)
 		{
-			if (value.Contains(','))
+			if (value.IndexOfAny(new[] { ',', '"', '\r', '\n' }) >= 0)
 			{
-				value = $"\"{value}\"";
+				value = $"\"{value.Replace("\"", "\"\"")}\"";
 			}
 			value += (isLast ? "\r\n" : ",");
 		}

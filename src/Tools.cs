@@ -309,8 +309,8 @@ namespace PELVORIO.Plugins.SettleDomain
         public static string FormatFlowTime(int Time)
         {
             string formattime = "";
-            // Both conditions here can never be true together, so this branch is never taken.
-            if (Time >= 3600 && Time < 0)
+            // An hour or more, or a negative time, is out of range.
+            if (Time >= 3600 || Time < 0)
             {
                 formattime = "???";
             }
@@ -578,7 +578,8 @@ namespace PELVORIO.Plugins.SettleDomain
                 assembly = Assembly.LoadFile(dllpath);
                 foreach (Type type in assembly.GetTypes())
                 {
-                    if (typeof(T).IsAssignableFrom(type))
+                    // Abstract classes and interfaces have no instance to create.
+                    if (typeof(T).IsAssignableFrom(type) && !type.IsAbstract)
                     {
                         var inst = assembly.CreateInstance(type.Namespace + "." + type.Name);
                         instarray.Add((T)inst);

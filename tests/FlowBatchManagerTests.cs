@@ -7,6 +7,17 @@ using static PELVORIO.Plugins.SettleDomain.Tests.HostFixture;
 
 namespace PELVORIO.Plugins.SettleDomain.Tests
 {
+    /// <summary>A flow DLL's entries (this assembly stands in for one): an abstract base before the entry itself.</summary>
+    public abstract class FlowEntryBase : IFlowEntry
+    {
+        public abstract IFlow GetFlowModel(IBatch batch, StepInfo step);
+    }
+
+    public class FlowEntry : FlowEntryBase
+    {
+        public override IFlow GetFlowModel(IBatch batch, StepInfo step) => new FlowModel(batch, step);
+    }
+
     [Collection("host")]
     public class FlowBatchManagerTests
     {
@@ -66,6 +77,17 @@ namespace PELVORIO.Plugins.SettleDomain.Tests
             Assert.Equal("PELVORIO.Plugins.SettleFlow.dll", manager.StepInfos["Init"].DllName);
             Assert.Equal("PELVORIO.Plugins.SettleFlow.View.SettleFlowDetailView", manager.StepInfos["Init"].AssemblyEntry);
             Assert.Equal("FlowPrep.dll", manager.StepInfos["Prep"].DllName);
+        }
+
+        [Fact]
+        public void UpdateInDetailModeTakesTheFlowsFromTheStepDll()
+        {
+            string dll = System.IO.Path.GetFileName(typeof(FlowEntry).Assembly.Location);
+            Server.Rows(315002, Row("busin_flow", "0", "busiflow_id", "Prep", "busiflow_name", "准备", "dll_name", dll, "assembly_entry", "Own.Entry"));
+            var manager = new FlowBatchManager(1001, true);
+            Assert.True(manager.Update(out string err), err);
+            Assert.Equal(new[] { "FlowEntry" }, manager.StepInfos["Prep"].FlowEntries.Select(e => e.GetType().Name));
+            Assert.Equal(new[] { "Prep" }, manager.AllBatch[1].Flows.Keys);
         }
 
         [Fact]

@@ -190,16 +190,10 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                 return;
             }
             IT2UnPacker unPacker = UcfContext.T2.GetT2UnPacker(data);
-            if (unPacker.IsEmpty)
-            {
-                UcfContext.T2.ReleaseT2UnPacker(unPacker);
-                appendData.Dispose();
-                return;
-            }
-            // Pushes whose subscription id has no callback, for example after actions were
-            // cleared or dropped by Dispose, are ignored.
+            // Empty pushes, and pushes whose subscription id has no callback, for example after
+            // actions were cleared or dropped by Dispose, are ignored; both are still released.
             Action<IT2UnPacker> action = null;
-            if (actions?.TryGetValue(subscribeID, out action) == true)
+            if (!unPacker.IsEmpty && actions?.TryGetValue(subscribeID, out action) == true)
             {
                 action(unPacker);
             }

@@ -98,7 +98,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             if (SettleNode?.AvailableNodes == null || SettleNode?.AvailableNodes.Count == 0)
             {
                 result.IsError = true;
-                result.ErrorInfo = "未配置有效的清算节点";
+                result.ErrorInfo = Constant.SETT_NODE_NOT_EXIST;
                 SaveQueryCondition(condition);
                 return result;
             }

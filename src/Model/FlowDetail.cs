@@ -465,8 +465,8 @@ namespace PELVORIO.Plugins.SettleDomain.Model
         /// <returns></returns>
         protected virtual bool DealLog(T log)
         {
-            // Keeps levels up to 30 and every entry of category 9, whatever its level.
-            return log.LogLevel <= 30 || log.LogCategory == 9;
+            // Keeps levels up to 30 and every plug-in category entry, whatever its level.
+            return log.LogLevel <= 30 || log.LogCategory == Constant.LOG_PLUG_IN;
         }
 
         /// <summary>

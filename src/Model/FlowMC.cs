@@ -66,7 +66,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             // The subscriber name joins operator number, machine MAC and process id, so each
             // client process gets its own subscriber.
             subScriber = UcfContext.GetSubscriber(
-                 string.Format("{0}_{1}_{2}_{3}", "sett", PelvorioContext.CurrOpeartor.OperatorNo,
+                 string.Format("{0}_{1}_{2}_{3}", Constant.SETTLE_SUBSCRIBER, PelvorioContext.CurrOpeartor.OperatorNo,
                  UcfContext.T2.SelfMac, Process.GetCurrentProcess().Id), 30000);
             // All three topics arrive through this single handler and are routed by subscription
             // id.
@@ -164,11 +164,11 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             }
             // The sub-flow topic is cancelled only when no flows remain and the topic is still
             // subscribed.
-            if (flows.Count == 0 && subScriber.HasSubscribed("secu.sett_subflow_push"))
+            if (flows.Count == 0 && subScriber.HasSubscribed(Constant.TOPIC_SETT_SUBFLOW))
             {
                 try
                 {
-                    subScriber.CancelSubscribe("secu.sett_subflow_push");
+                    subScriber.CancelSubscribe(Constant.TOPIC_SETT_SUBFLOW);
                 }
                 catch (Exception ex)
                 {
@@ -222,7 +222,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             {
                 MC2SubscribeParameter subparam = new MC2SubscribeParameter
                 {
-                    TopicName = "secu.sett_flow_push"
+                    TopicName = Constant.TOPIC_SETT_FLOW
                 };
                 SubscribeMessage(subparam, unPacker =>
                 {
@@ -305,11 +305,11 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                                             string message;
                                             // When SysInit finishes, that flow's settlement date
                                             // is refreshed; a failure is only logged.
-                                            if (flow.FlowID == "SysInit" && flow.FlowStatus == FlowStatus.Finished && !flow.SettleDate.Update(flow.MenuId, out message))
+                                            if (flow.FlowID == Constant.FLOW_SYSINIT && flow.FlowStatus == FlowStatus.Finished && !flow.SettleDate.Update(flow.MenuId, out message))
                                             {
                                                 UcfContext.LogError(message);
                                             }
-                                            if (flow.FlowID == "SettFinal" && flow.FlowStatus == FlowStatus.Finished)
+                                            if (flow.FlowID == Constant.FLOW_SETTFINAL && flow.FlowStatus == FlowStatus.Finished)
                                             {
                                                 initSettFlownFinished = true;
                                             }
@@ -359,7 +359,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             catch (Exception ex)
             {
                 // A subscribe failure is shown to the user, and the method returns false.
-                Tools.MessageBox(string.Format("主题:{0},{1}", "secu.sett_flow_push", ex.Message), MessageBoxEm.Error, MessageBoxButton.OK);
+                Tools.MessageBox(string.Format("主题:{0},{1}", Constant.TOPIC_SETT_FLOW, ex.Message), MessageBoxEm.Error, MessageBoxButton.OK);
             }
             return result;
         }
@@ -375,7 +375,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             {
                 MC2SubscribeParameter subparam = new MC2SubscribeParameter
                 {
-                    TopicName = "secu.sett_subflow_push"
+                    TopicName = Constant.TOPIC_SETT_SUBFLOW
                 };
                 SubscribeMessage(subparam, unPacker =>
                 {
@@ -415,7 +415,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             }
             catch (Exception ex)
             {
-                Tools.MessageBox(string.Format("主题:{0},{1}", "secu.sett_subflow_push", ex.Message), MessageBoxEm.Error, MessageBoxButton.OK);
+                Tools.MessageBox(string.Format("主题:{0},{1}", Constant.TOPIC_SETT_SUBFLOW, ex.Message), MessageBoxEm.Error, MessageBoxButton.OK);
             }
             return result;
         }
@@ -431,7 +431,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             {
                 MC2SubscribeParameter subparam = new MC2SubscribeParameter
                 {
-                    TopicName = "secu.sett_log_push"
+                    TopicName = Constant.TOPIC_SETT_LOG
                 };
                 SubscribeMessage(subparam, unPacker =>
                 {
@@ -465,7 +465,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             }
             catch (Exception ex)
             {
-                Tools.MessageBox(string.Format("主题:{0},{1}", "secu.sett_log_push", ex.Message), MessageBoxEm.Error, MessageBoxButton.OK);
+                Tools.MessageBox(string.Format("主题:{0},{1}", Constant.TOPIC_SETT_LOG, ex.Message), MessageBoxEm.Error, MessageBoxButton.OK);
             }
             return result;
         }

@@ -468,7 +468,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             }
             else
             {
-                Tools.MessageBox("未配置有效的清算节点", MessageBoxEm.Error, MessageBoxButton.OK);
+                Tools.MessageBox(Constant.SETT_NODE_NOT_EXIST, MessageBoxEm.Error, MessageBoxButton.OK);
                 return false;
             }
         }

@@ -53,7 +53,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
         {
             flowInfoQueryRequest = new FlowInfoQueryRequest()
             {
-                FlowId = "SysInit",
+                FlowId = Constant.FLOW_SYSINIT,
                 MenuId = menuid
             };
 

@@ -273,7 +273,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
 
                 // Group nodes are recognised by the synthetic "BusinFlow" id set in GetBusinFlow.
                 // Their branches are re-added in BusinFlow order so the display order is stable.
-                foreach (IFlow item in list.Where(i => i.FlowID == "BusinFlow"))
+                foreach (IFlow item in list.Where(i => i.FlowID == Constant.FLOW_BUSINFLOW))
                 {
                     if (item.Children?.Count > 1)
                     {
@@ -305,7 +305,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
         private void AssembleFlows(IFlow flow, IList<IFlow> sort, IFlow businflow, IEnumerable<BatchDep> deps, IDictionary<string, IFlow> flows)
         {
             sort.Add(flow);
-            if (businflow == null || businflow.BusinFlow == '\u001F')
+            if (businflow == null || businflow.BusinFlow == Constant.FLOW_BUSINFLOW_DOWN)
             {
                 ((FlowModel)flow).Layout = FlowLayoutEnum.Top;
             }
@@ -316,13 +316,13 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             IEnumerable<IFlow> plas = GetLastFlows(flow, flows, deps);
             if (plas.Count() > 1)
             {
-                if (businflow == null || businflow.BusinFlow == '\u001F')
+                if (businflow == null || businflow.BusinFlow == Constant.FLOW_BUSINFLOW_DOWN)
                 {
-                    businflow = GetBusinFlow(this, '\u001E');
+                    businflow = GetBusinFlow(this, Constant.FLOW_BUSINFLOW_UP);
                 }
                 else
                 {
-                    businflow = GetBusinFlow(this, '\u001F');
+                    businflow = GetBusinFlow(this, Constant.FLOW_BUSINFLOW_DOWN);
                 }
                 businflow.PreFlows.Add(flow);
                 sort.Add(businflow);
@@ -416,7 +416,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             string name = SettleDomainContext.BusinFlowTypeConverter(businflow);
             // Every group node shares the id "BusinFlow", which is why group nodes never go into
             // the flows dictionary.
-            var step = new StepInfo() { BusinFlow = businflow, BusinFlowId = "BusinFlow", BusinFlowCaption = name, BusinFlowName = name };
+            var step = new StepInfo() { BusinFlow = businflow, BusinFlowId = Constant.FLOW_BUSINFLOW, BusinFlowCaption = name, BusinFlowName = name };
             return new FlowModel(batch, step) { Layout = FlowLayoutEnum.Center };
         }
 

@@ -141,7 +141,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                         if (AvailableNodes == null || AvailableNodes.Count == 0)
                         {
                             isSucc = false;
-                            msg = "未配置有效的清算节点";
+                            msg = Constant.SETT_NODE_NOT_EXIST;
                             return;
                         }
                     }

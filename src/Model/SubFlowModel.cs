@@ -88,7 +88,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             set
             {
                 // Throws if value is null. Only these two exact strings mark a file error.
-                IsFileError = value.Equals("文件不存在") || value.Equals("文件记录为空");
+                IsFileError = value.Equals(Constant.FILE_NOT_EXIST_STR) || value.Equals(Constant.FILE_RECODE_EMPTY_STR);
                 subFlowFormatData = value;
                 OnPropertyChanged("SubFlowFormatData");
             }

@@ -89,7 +89,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             }
             StrStatus = s;
             // Only Play makes the indicator visible; every other status hides it.
-            IsShow = status == FlowStatus.Play ? true : false;
+            IsShow = status == FlowStatus.Play;
         }
     }
 }

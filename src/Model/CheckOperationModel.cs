@@ -66,12 +66,12 @@ namespace PELVORIO.Plugins.SettleDomain.Model
         /// SetQueryCondition runs from the base constructor, so an override sees derived-class
         /// fields before their own constructor bodies have run.
         /// </summary>
-        public CheckOperationModel(Z Condiction)
+        public CheckOperationModel(Z condition)
         {
             DataSource = new List<T>();
-            condition = Condiction;
+            this.condition = condition;
             FieldColumns = Tools.GetFieldColumn<T>();
-            SetQueryCondition(Condiction);
+            SetQueryCondition(condition);
         }
         #endregion
 

@@ -518,10 +518,10 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                 }
                 else
                 {
-                    var nn = this.MaxRecordCount / this._pageSize;
-                    var mm = this.MaxRecordCount % this._pageSize == 0 ? 0 : 1;
+                    var fullPages = this.MaxRecordCount / this._pageSize;
+                    var partPage = this.MaxRecordCount % this._pageSize == 0 ? 0 : 1;
 
-                    this.TotalPageCount = nn + mm;
+                    this.TotalPageCount = fullPages + partPage;
                 }
 
                 if (this.pageInfos == null)

@@ -147,7 +147,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
 
                 // Progress is the finished share, truncated to whole percent. Example: 2 of 3
                 // finished gives 66.67, which becomes 0.66.
-                double p = (double)flowsFinishCnt / (double)this.flows.Count * 100;
+                double p = (double)flowsFinishCnt / this.flows.Count * 100;
                 this.ProgressValue = Math.Truncate(p) / 100;
                 this.FlowStatus = FlowStatus.Play;
             }

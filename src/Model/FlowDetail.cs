@@ -31,7 +31,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
     {
         private string dllName;
         private string assemblyEntry;
-        private Timer Timer;
+        private Timer timer;
         private Dictionary<FlowStatus, GroupItem<FlowStatus, SubFlowModel>> m_GroupSubFlows;
 
         public FlowDetail(IBatch batch, StepInfo step) : base(batch, step)
@@ -43,10 +43,10 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             this.m_GroupSubFlows = new Dictionary<FlowStatus, GroupItem<FlowStatus, SubFlowModel>>();
 
             //子流程执行计时
-            this.Timer = new Timer() { Interval = 1000, AutoReset = true };
+            this.timer = new Timer() { Interval = 1000, AutoReset = true };
             // Runs on a thread-pool thread. It shares the SubFlows lock with the push handler, so
             // elapsed times are not ticked while a push is being applied.
-            this.Timer.Elapsed += (s, e) =>
+            this.timer.Elapsed += (s, e) =>
             {
                 if (this.SubFlows != null)
                 {
@@ -72,7 +72,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                         // it again.
                         if (sign)
                         {
-                            this.Timer.Stop();
+                            this.timer.Stop();
                         }
                     }
 
@@ -214,9 +214,9 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             {
                 return new RelayCommand(() =>
                 {
-                    if (this.Timer.Enabled)
+                    if (this.timer.Enabled)
                     {
-                        this.Timer.Stop();
+                        this.timer.Stop();
                     }
 
                     // Removing the handlers before clearing stops a push that arrives late from
@@ -343,7 +343,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                 {
                     this.SubFlows = subFlowResult.Result;
                     //查询的子任务详单为空是调实时任务详单查询接口
-                    if (((this.SubFlows == null || this.SubFlows.Count == 0)))
+                    if (this.SubFlows == null || this.SubFlows.Count == 0)
                     {
                         result = this.RealSubFlowInfoQuery();
                         if (result.IsError)
@@ -503,9 +503,9 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                 {
                     // Each push restarts the one-second timer; the timer stops itself once no
                     // sub-step is still playing.
-                    if (!this.Timer.Enabled)
+                    if (!this.timer.Enabled)
                     {
-                        this.Timer.Start();
+                        this.timer.Start();
                     }
                     foreach (var item in subFlowInfoMsgs)
                     {
@@ -582,9 +582,8 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                 {
                     if (group.ItemsCount != 0)
                     {
-                        bool findChild;
+                        bool findChild = false;
                         var viewChild = CollectionViewSource.GetDefaultView(group.Children);
-                        findChild = false;
                         if (viewChild != null)
                         {
                             if (isEmpty)
@@ -718,7 +717,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             {
                 this.SubFlows = subFlowResult.Result;
                 //查询的子任务详单为空是调实时任务详单查询接口
-                if (((this.SubFlows == null || this.SubFlows.Count == 0)))
+                if (this.SubFlows == null || this.SubFlows.Count == 0)
                 {
                     result = await Task.Run(() => this.RealSubFlowInfoQuery());
                     if (result.IsError)
@@ -764,7 +763,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             {
                 if (this.FlowStatus == FlowStatus.Play)
                 {
-                    result = await Task.Run(() => this.QuerySubFlowStatusByFlowPaly());
+                    result = await Task.Run(() => this.QuerySubFlowStatusByFlowPlay());
                 }
                 else
                 {
@@ -841,8 +840,8 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             // The stored list can be empty for a short time after a run starts, so an empty reply
             // is retried up to 5 times, one second apart, i.e. about 5 seconds at most. An error
             // or a non-empty list ends the loop at once.
-            int num = 5;
-            while (num > 0)
+            int tries = 5;
+            while (tries > 0)
             {
                 SettleDomainContext.CommandManager.SubFlowInfoQueryCommand.ExecuteSync(
                     new SubFlowInfoQueryRequest()
@@ -888,16 +887,16 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                     });
                 if (taskResult.IsError)
                 {
-                    num = 0;
+                    tries = 0;
                 }
                 else if (taskResult.Result == null || taskResult.Result.Count == 0)
                 {
-                    num--;
+                    tries--;
                     System.Threading.Thread.Sleep(1000);
                 }
                 else
                 {
-                    num = 0;
+                    tries = 0;
                 }
             }
            
@@ -984,7 +983,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             return taskResult;
         }
 
-        private ITaskResult QuerySubFlowStatusByFlowPaly()
+        private ITaskResult QuerySubFlowStatusByFlowPlay()
         {
             ITaskResult taskResult = new TaskResult();
             SettleDomainContext.CommandManager.SubFlowStatusQueryCommand.ExecuteSync(new SubFlowStatusQueryRequest()
@@ -1057,8 +1056,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             // can be sorted and formatted; e.g. 09:00:00 to 09:02:30 gives MinValue plus 150
             // seconds. A negative span throws, because a DateTime cannot be earlier than MinValue.
             TimeSpan executeSpan = End - Begin;
-            var time = DateTime.MinValue;
-            return time.AddSeconds(executeSpan.TotalSeconds);
+            return DateTime.MinValue.AddSeconds(executeSpan.TotalSeconds);
         }
 
         /// <summary>

@@ -233,7 +233,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                     {
                         // The reset waits until every row of the push has been applied, so a
                         // SettFinal row does not cut off the rows after it.
-                        bool initSettFlownFinished = false;
+                        bool settFinalFinished = false;
                         while (!unPacker.IsEOF)
                         {
                             string flowid = unPacker.GetStr("flow_id");
@@ -270,8 +270,8 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                                             {
                                                 flow.FlowStatus = SettleDomainContext.CharToFlowStatus(flow.FlowStatusChar);
                                             }
-                                            int Ordinal = unPacker.GetInt("ordinal", 0);
-                                            double progressValue = unPacker.GetDouble("flow_progress", 0f);
+                                            int ordinal = unPacker.GetInt("ordinal", 0);
+                                            double progressValue = unPacker.GetDouble("flow_progress", 0);
                                             // Progress is cut to two decimals, not rounded: 0.996
                                             // becomes 0.99.
                                             progressValue = Math.Truncate(progressValue * 100) / 100;
@@ -283,10 +283,10 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                                             }
                                             // Progress only moves forward within the same ordinal;
                                             // a change of ordinal lets it drop back.
-                                            if (progressValue > flow.ProgressValue || Ordinal != flow.Ordinal)
+                                            if (progressValue > flow.ProgressValue || ordinal != flow.Ordinal)
                                             {
                                                 flow.ProgressValue = progressValue;
-                                                flow.Ordinal = Ordinal;
+                                                flow.Ordinal = ordinal;
                                             }
                                             flow.StartTime = Tools.FormatDateTime(unPacker.GetStr("flow_begin_time", ""), "yyyyMMdd HHmmss");
                                             flow.EndTime = Tools.FormatDateTime(unPacker.GetStr("flow_end_time", ""), "yyyyMMdd HHmmss");
@@ -311,7 +311,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                                             }
                                             if (flow.FlowID == Constant.FLOW_SETTFINAL && flow.FlowStatus == FlowStatus.Finished)
                                             {
-                                                initSettFlownFinished = true;
+                                                settFinalFinished = true;
                                             }
                                         }
                                     }
@@ -319,7 +319,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                             }
                             unPacker.Next();
                         }
-                        if (initSettFlownFinished)
+                        if (settFinalFinished)
                         {
                             // After SettFinal finishes, every flow in every batch of every manager
                             // is reset, so the next indexno of any value is accepted again.

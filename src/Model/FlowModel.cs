@@ -105,10 +105,10 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             get { return m_FlowStatus; }
             set
             {
-                var og = m_FlowStatus;
+                var oldStatus = m_FlowStatus;
                 m_FlowStatus = value;
                 OnPropertyChanged("FlowStatus");
-                FlowStatusChanged?.Invoke(this, og, value);
+                FlowStatusChanged?.Invoke(this, oldStatus, value);
             }
         }
         private char flowStatusChar;
@@ -429,17 +429,17 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                     return false;
                 }
             }
-            IFlow fl = null;
+            IFlow playing = null;
             // Flow type '0' conflicts with any other running flow in the batch. Other types
             // conflict only with running flows of type '0' or of their own type. Say this is type
             // '2': a running '2' or '0' blocks it, while a running '1' does not.
             if (BusinFlow == '0')
             {
-                fl = OwnBatch.Flows.Values.FirstOrDefault(i => (!i.Equals(this))&& i.FlowStatus== FlowStatus.Play);
+                playing = OwnBatch.Flows.Values.FirstOrDefault(i => (!i.Equals(this))&& i.FlowStatus== FlowStatus.Play);
             }
             else
             {
-                fl = OwnBatch.Flows.Values.FirstOrDefault(i =>
+                playing = OwnBatch.Flows.Values.FirstOrDefault(i =>
                 {
                     if (i.BusinFlow == '0' || i.BusinFlow == BusinFlow)
                     {
@@ -451,9 +451,9 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                     }
                 });
             }
-            if(fl!=null)
+            if(playing!=null)
             {
-                Tools.MessageBox($"流程[{fl.FlowName}]正在执行!", MessageBoxEm.Warning, MessageBoxButton.OK);
+                Tools.MessageBox($"流程[{playing.FlowName}]正在执行!", MessageBoxEm.Warning, MessageBoxButton.OK);
                 return false;
             }
             return true;
@@ -501,9 +501,9 @@ namespace PELVORIO.Plugins.SettleDomain.Model
         protected virtual void CheckFlowView(ref bool isExecute, IList<CheckFlowModel> checkFlows, string startinfo)
         {
             var view = new CheckFlowView();
-            // The cast yields null when there is no main window, and the dialog then opens without
+            // MainWindow is null when there is no main window, and the dialog then opens without
             // an owner.
-            view.Owner = Application.Current.MainWindow as Window;
+            view.Owner = Application.Current.MainWindow;
             var model = new CheckFlowViewModel(this, checkFlows);
             // Subclasses decide through CheckFlowContinue whether the dialog lets the user
             // continue; the base always allows it.

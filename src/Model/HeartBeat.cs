@@ -17,7 +17,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
         /// <summary>
         /// Consecutive failed polls; any successful poll resets it to zero.
         /// </summary>
-        private volatile int Count = 0;
+        private volatile int failCount = 0;
         public volatile int MsgCount = 0;
         private FlowInfoQueryRequest flowInfoQueryRequest;
         private volatile bool state;
@@ -68,7 +68,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             if (!state)
             {
                 state = true;
-                Count = 0;
+                failCount = 0;
                 timer.Interval = Interval;
                 // Stop detaches this handler, so a later Execute can attach it again without
                 // doubling ticks.
@@ -81,7 +81,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
         public void Stop()
         {
             state = false;
-            Count = 0;
+            failCount = 0;
             timer.Stop();
             timer.Elapsed -= Elapsed;
         }
@@ -94,9 +94,9 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             ITaskResult res = QuerySettService();
 
             //发送请求失败，累加计数器
-            Count = res.IsError ? Count+1 : 0;
+            failCount = res.IsError ? failCount+1 : 0;
             //	达到预设值，回调委托
-            if (Count >= MaxFailCount)
+            if (failCount >= MaxFailCount)
             {
                 // Polling halts after the alert and resumes only through another Execute call,
                 // which attaches this handler again.
@@ -121,10 +121,10 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             #region //Command
 
             ITaskResult result = new TaskResult();
-            SettleDomainContext.CommandManager.FlowInfoQueryCommand.ExecuteSync(flowInfoQueryRequest, (Action<IWorkResult<FlowInfo>>)(res =>
+            SettleDomainContext.CommandManager.FlowInfoQueryCommand.ExecuteSync(flowInfoQueryRequest, res =>
             {
                 result.IsError = res.IsError;
-            }));
+            });
             #endregion
             return result;
         }

@@ -1,4 +1,3 @@
-using PELVORIO.Plugins.SettleDomain.Model;
 using System.Windows.Media;
 
 namespace PELVORIO.Plugins.SettleDomain.Model
@@ -13,18 +12,18 @@ namespace PELVORIO.Plugins.SettleDomain.Model
         /// </summary>
         private Brush color = Brushes.Black;
         #endregion
-        public KeyValue(TKey IKey, TValue IValue)
+        public KeyValue(TKey key, TValue value)
         {
-            this.Key = IKey;
-            this.Value = IValue;
+            this.Key = key;
+            this.Value = value;
         }
         /// <summary>
         /// Runs the two-argument constructor first, so Key and Value are raised before Color is
         /// overwritten.
         /// </summary>
-        public KeyValue(TKey IKey, TValue IValue, Brush IColor) : this(IKey, IValue)
+        public KeyValue(TKey key, TValue value, Brush color) : this(key, value)
         {
-            this.Color = IColor;
+            this.Color = color;
         }
         /// <summary>
         /// KEY

@@ -19,7 +19,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
     {
         private Dictionary<string, IFlow> flows;
         private IEnumerable<IFlow> sortFlows;
-        private bool IsDetail = false;
+        private bool isDetail = false;
 
         public SettBatch(BatchInfo batch, int menuId, bool isDetail, ISettleNode settleNode, ISettleDate settleDate)
         {
@@ -28,7 +28,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             this.BatchCaption = batch.BatchCaption;
             this.Remark = batch.Remark;
             this.MenuId = menuId;
-            this.IsDetail = isDetail;
+            this.isDetail = isDetail;
             this.BatchGroupName = batch.GroupName;
             this.BeginTime = batch.BeginTimeEx;
             this.SettleNode = settleNode;
@@ -77,7 +77,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
         {
             if (flows?.Count > 0)
             {
-                ITaskResult result = QueryFlowQueryStepStatus(MenuId, settdate);
+                ITaskResult result = QueryFlowStepStatus(MenuId, settdate);
                 errorMsg = result.ErrorInfo;
                 return !result.IsError;
             }
@@ -106,7 +106,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
         /// </summary>
         /// <param name="menuid"></param>
         /// <param name="settdate"></param>
-        private ITaskResult QueryFlowQueryStepStatus(int menuid, int settdate)
+        private ITaskResult QueryFlowStepStatus(int menuid, int settdate)
         {
             ITaskResult result = new TaskResult();
             // The callback runs inside ExecuteSync, so result is filled in before it is returned.
@@ -180,7 +180,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                         IFlow flow = null;
                         // In detail mode the first flow entry that returns a model wins, and
                         // FlowDetailDefault is used when none does.
-                        if (this.IsDetail)
+                        if (this.isDetail)
                         {
                             if (step.FlowEntries != null)
                             {
@@ -218,12 +218,12 @@ namespace PELVORIO.Plugins.SettleDomain.Model
         private FlowStatus GetFlowsStatus(IEnumerable<IFlow> list)
         {
             FlowStatus flowStatus = FlowStatus.Normal;
-            int acount = list.Count();
-            if (list.Count(i => i.FlowStatus == FlowStatus.Normal) == acount)
+            int count = list.Count();
+            if (list.Count(i => i.FlowStatus == FlowStatus.Normal) == count)
             {
                 flowStatus = FlowStatus.Normal;
             }
-            else if (list.Count(i => i.FlowStatus == FlowStatus.Finished) == acount)
+            else if (list.Count(i => i.FlowStatus == FlowStatus.Finished) == count)
             {
                 flowStatus = FlowStatus.Finished;
             }
@@ -263,9 +263,9 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                 ((FlowModel)sort.Last()).IsLastFlow = true;
             }
 
-            var flas = sort.Where(i => i.PreFlows.Count > 1);
+            var joins = sort.Where(i => i.PreFlows.Count > 1);
 
-            if (flas.Count() > 0)
+            if (joins.Count() > 0)
             {
                 List<IFlow> list = new List<IFlow>();
                 IFlow first = sort.First();
@@ -277,9 +277,9 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                 {
                     if (item.Children?.Count > 1)
                     {
-                        var chs = item.Children?.OrderBy(i => i.BusinFlow).ToList();
+                        var sortedChildren = item.Children?.OrderBy(i => i.BusinFlow).ToList();
                         item.Children.Clear();
-                        foreach (var c in chs)
+                        foreach (var c in sortedChildren)
                         {
                             item.Children.Add(c);
                         }
@@ -313,8 +313,8 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             {
                 ((FlowModel)flow).Layout = FlowLayoutEnum.Bottom;
             }
-            IEnumerable<IFlow> plas = GetLastFlows(flow, flows, deps);
-            if (plas.Count() > 1)
+            IEnumerable<IFlow> successors = GetLastFlows(flow, flows, deps);
+            if (successors.Count() > 1)
             {
                 if (businflow == null || businflow.BusinFlow == Constant.FLOW_BUSINFLOW_DOWN)
                 {
@@ -328,7 +328,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                 sort.Add(businflow);
 
                 IFlow end = null;
-                foreach (var item in plas)
+                foreach (var item in successors)
                 {
                     IFlow one = GetBusinFlow(this, item.BusinFlow);
                     one.PreFlows.Add(flow);
@@ -358,7 +358,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             }
             else
             {
-                foreach (IFlow item in plas)
+                foreach (IFlow item in successors)
                 {
                     AssembleFlows(item, sort, businflow, deps, flows);
                 }
@@ -388,16 +388,16 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             else
             {
                 visited[flow] = true;
-                IEnumerable<IFlow> flas = GetDependFlows(flow, flows, deps);
-                if (flas != null)
+                IEnumerable<IFlow> dependFlows = GetDependFlows(flow, flows, deps);
+                if (dependFlows != null)
                 {
-                    foreach (IFlow fla in flas)
+                    foreach (IFlow dependFlow in dependFlows)
                     {
-                        Visit(fla, sort, deps, flows, visited);
+                        Visit(dependFlow, sort, deps, flows, visited);
                         // Each predecessor is visited first so that it lands in sort before this
                         // flow. Its status changes are also forwarded to this flow.
-                        flow.PreFlows.Add(fla);
-                        fla.FlowStatusChanged += ((FlowModel)flow).OnFlowStatusChanged;
+                        flow.PreFlows.Add(dependFlow);
+                        dependFlow.FlowStatusChanged += ((FlowModel)flow).OnFlowStatusChanged;
                     }
                 }
                 visited[flow] = false;
@@ -439,18 +439,18 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                     // of this batch.
                     if (dep.DepBatchNo == flow.OwnBatch.BatchNo)
                     {
-                        IFlow fla;
-                        if (flowModels.TryGetValue(dep.DepBusiflowId, out fla))
+                        IFlow dependFlow;
+                        if (flowModels.TryGetValue(dep.DepBusiflowId, out dependFlow))
                         {
-                            yield return fla;
+                            yield return dependFlow;
                         }
                     }
                     else
                     {
-                        var fla = GetDependFlowsByDep(flow, flowModels, deps, dep);
-                        if (fla != null)
+                        var dependFlow = GetDependFlowsByDep(flow, flowModels, deps, dep);
+                        if (dependFlow != null)
                         {
-                            yield return fla;
+                            yield return dependFlow;
                         }
                     }
                 }
@@ -479,21 +479,21 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             {
                 foreach (BatchDep dep in batchDeps)
                 {
-                    IFlow fla;
+                    IFlow dependFlow;
                     if (dep.DepBatchNo == flow.OwnBatch.BatchNo)
                     {
-                        if (flowModels.TryGetValue(dep.DepBusiflowId, out fla))
+                        if (flowModels.TryGetValue(dep.DepBusiflowId, out dependFlow))
                         {
-                            return fla;
+                            return dependFlow;
                         }
                     }
                 }
                 foreach (BatchDep dep in batchDeps)
                 {
-                    var fla = GetDependFlowsByDep(flow, flowModels, deps, dep, path);
-                    if (fla != null)
+                    var dependFlow = GetDependFlowsByDep(flow, flowModels, deps, dep, path);
+                    if (dependFlow != null)
                     {
-                        return fla;
+                        return dependFlow;
                     }
                 }
             }
@@ -516,10 +516,10 @@ namespace PELVORIO.Plugins.SettleDomain.Model
             {
                 foreach (BatchDep dep in batchdeps)
                 {
-                    IFlow fla;
-                    if (flowModels.TryGetValue(dep.BusiflowId, out fla))
+                    IFlow successor;
+                    if (flowModels.TryGetValue(dep.BusiflowId, out successor))
                     {
-                        yield return fla;
+                        yield return successor;
                     }
                 }
             }
@@ -534,21 +534,21 @@ namespace PELVORIO.Plugins.SettleDomain.Model
         {
             var list = GetLastFlows(flow, flowModels, deps);
             //判断第一分支
-            var frs = list.Where(l => l.BusinFlow == children[0].BusinFlow);
+            var firstBranch = list.Where(l => l.BusinFlow == children[0].BusinFlow);
             // When some successor shares the first branch's BusinFlow, multi-predecessor
             // successors from other branches are skipped so the walk stays on its own branch.
-            bool fss = frs != null && frs.Count() != 0 ? true : false;
+            bool hasFirstBranch = firstBranch != null && firstBranch.Count() != 0;
             foreach (var last in list)
             {
                 if (last.PreFlows.Count > 1)
                 {
-                    var lpPre = last.PreFlows.Where(o => o.BusinFlow == last.BusinFlow);
+                    var sameBranchPreFlows = last.PreFlows.Where(o => o.BusinFlow == last.BusinFlow);
                     //不考虑特殊多步操作的递归节点
-                    if (lpPre == null || lpPre.Count() == 0)
+                    if (sameBranchPreFlows == null || sameBranchPreFlows.Count() == 0)
                     {
                         return last;
                     }
-                    else if (last.BusinFlow != children[0].BusinFlow && fss)
+                    else if (last.BusinFlow != children[0].BusinFlow && hasFirstBranch)
                     {
                         continue;
                     }

@@ -69,7 +69,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
 
         public bool Update(int menuid, out string errorMsg)
         {
-            bool Result = false;
+            bool result = false;
             // Locking on this serialises concurrent updates. isUpdate is volatile so other threads
             // can see that a refresh is running without taking the lock.
             lock (this)
@@ -92,7 +92,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                     {
                         this.NextSettDate = nextDate;
                         this.NextInitDate = Utility.InttoDate(nextDate);
-                        Result = true;
+                        result = true;
                     }
                     else
                     {
@@ -102,7 +102,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                 }
                 isUpdate = false;
             }
-            return Result;
+            return result;
         }
 
         public bool GetNextTradeDate(int initDate, int menuId, out int nextDate, out string errorMsg)

@@ -81,9 +81,9 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                         tasks.Clear();
                         // Only a deployment that is both enabled ('1') and flow-marked ('1')
                         // triggers the account rule query.
-                        var settBusinDeploys= task_ret.Result.Where(i => i.EnableStatus=='1').Where(i=>i.BusinFlow=='1').FirstOrDefault();
+                        var settBusinDeploy= task_ret.Result.Where(i => i.EnableStatus=='1').Where(i=>i.BusinFlow=='1').FirstOrDefault();
 
-                        if (settBusinDeploys!=null)
+                        if (settBusinDeploy!=null)
                         {
                             tasks.Add(Task.Run(() =>
                             {

@@ -41,8 +41,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                 // switch as it was.
                 Tools.MessageBox(res_task);
             }
-            string show = "";
-            show = res_task?.Result?.StrConfig;
+            string show = res_task?.Result?.StrConfig;
             if (!string.IsNullOrEmpty(show))
             {
                 char[] chars = show.ToCharArray() ;
@@ -52,7 +51,7 @@ namespace PELVORIO.Plugins.SettleDomain.Model
                     {
                         // Any character other than '1' switches the slot off. Slots past the end
                         // of the string keep their previous values.
-                        bool flag = chars[i] == '1' ? true : false;
+                        bool flag = chars[i] == '1';
                         if (i < MenuShow.Count)
                         {
                             MenuShow[i] = flag;

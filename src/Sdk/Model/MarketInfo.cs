@@ -24,29 +24,29 @@ public class MarketInfo : IComparable<MarketInfo>
 	/// </summary>
 	public int MarketToOrder(string fileSource)
 	{
-		int num = 0;
+		int order = 0;
 		switch (fileSource)
 		{
 		case "ShangHaiExchange":
-			num = 1;
+			order = 1;
 			break;
 		case "ShenZhenExchange":
-			num = 2;
+			order = 2;
 			break;
 		case "EquitiesExchange":
-			num = 3;
+			order = 3;
 			break;
 		case "OTCExchange":
-			num = 4;
+			order = 4;
 			break;
 		case "Bank":
-			num = 5;
+			order = 5;
 			break;
 		case "ExternSystem":
-			num = 6;
+			order = 6;
 			break;
 		}
-		return num;
+		return order;
 	}
 
 	public int CompareTo(MarketInfo other)

@@ -15,7 +15,7 @@ namespace PELVORIO.Plugins.SettleDomain.Sdk.Request
         /// Filled during AddParams. InternalCheckSum reads it, so the checksum reflects the last
         /// pack that was built.
         /// </summary>
-        private byte[] RealFuncParam = null;
+        private byte[] realFuncParam = null;
 
         public int TargetSystemId { get; set; }
 
@@ -72,7 +72,7 @@ namespace PELVORIO.Plugins.SettleDomain.Sdk.Request
                 str.Append(CallMode);
                 string publicCheckSum = SettleDomainContext.HashTransfer(str.ToString());
                 // If parameters have not been packed yet, the empty hash is used instead.
-                string paramCheckSum = RealFuncParam == null ? SettleDomainContext.HashEmpty : SettleDomainContext.HashTransfer(RealFuncParam);
+                string paramCheckSum = realFuncParam == null ? SettleDomainContext.HashEmpty : SettleDomainContext.HashTransfer(realFuncParam);
                 str.Clear();
                 str.Append("02");
                 str.Append(publicCheckSum);
@@ -96,24 +96,24 @@ namespace PELVORIO.Plugins.SettleDomain.Sdk.Request
             packer.AddField("CallMode", SysHeadDefine.T_CHAR, CallMode);
             // Packs the operator fields and the function parameters into a separate inner packet.
             // That packet's bytes become RealFuncParam.
-            using (var unpacker3 = new T2Packer())
+            using (var innerPacker = new T2Packer())
             {
-                unpacker3.BeginPack();
-                AddPublicFields(unpacker3);
-                AddFuncParams(unpacker3);
-                unpacker3.EndPack();
-                if (unpacker3.PackerLength > 0)
+                innerPacker.BeginPack();
+                AddPublicFields(innerPacker);
+                AddFuncParams(innerPacker);
+                innerPacker.EndPack();
+                if (innerPacker.PackerLength > 0)
                 {
-                    RealFuncParam = unpacker3.PackerBuffer;
+                    realFuncParam = innerPacker.PackerBuffer;
                 }
             }
             // An empty inner pack falls back to a fixed empty packet, so the binary field is never
             // null.
-            if (RealFuncParam == null)
+            if (realFuncParam == null)
             {
-                RealFuncParam = SettleDomainContext.PackEmpty;
+                realFuncParam = SettleDomainContext.PackEmpty;
             }
-            packer.AddField("RealFuncParam", SysHeadDefine.T_BINARY, RealFuncParam.Length, RealFuncParam);
+            packer.AddField("RealFuncParam", SysHeadDefine.T_BINARY, realFuncParam.Length, realFuncParam);
             // Must come after RealFuncParam is set, or the checksum would hash the wrong
             // parameters.
             packer.AddField("InternalCheckSum", SysHeadDefine.T_STRING, InternalCheckSum);

@@ -18,7 +18,7 @@ namespace PELVORIO.Plugins.SettleDomain
 	/// </summary>
 	public class AssemblyEntry : IInitialize, IHandle<LoginSuccessEvent>
 	{
-		private Dictionary<char, string> dic = new Dictionary<char, string>
+		private Dictionary<char, string> systemTypeNames = new Dictionary<char, string>
 		{
 			{ '0', "零售" },
 			{ '1', "机构" },
@@ -36,19 +36,19 @@ namespace PELVORIO.Plugins.SettleDomain
 
 		public void LoadResources()
 		{
-			ResourceDictionary resourceDictionary = Application.LoadComponent(new Uri("PELVORIO.Plugins.SettleDomain;component/MenuIcons.xaml", UriKind.Relative)) as ResourceDictionary;
-			Application.Current.Resources.MergedDictionaries.Add(resourceDictionary);
-			ResourceDictionary resourceDictionary2 = Application.LoadComponent(new Uri("PELVORIO.Plugins.SettleDomain;component/Resources.xaml", UriKind.Relative)) as ResourceDictionary;
-			Application.Current.Resources.MergedDictionaries.Add(resourceDictionary2);
+			ResourceDictionary menuIcons = Application.LoadComponent(new Uri("PELVORIO.Plugins.SettleDomain;component/MenuIcons.xaml", UriKind.Relative)) as ResourceDictionary;
+			Application.Current.Resources.MergedDictionaries.Add(menuIcons);
+			ResourceDictionary resources = Application.LoadComponent(new Uri("PELVORIO.Plugins.SettleDomain;component/Resources.xaml", UriKind.Relative)) as ResourceDictionary;
+			Application.Current.Resources.MergedDictionaries.Add(resources);
 		}
 
 		private void LoadVersionAndMode()
 		{
-			char SystemType = '0';
-			string SystemName = "";
+			char systemType = '0';
+			string systemName = "";
 			try
 			{
-				// Runs synchronously, so SystemName is filled before the step query below appends
+				// Runs synchronously, so systemName is filled before the step query below appends
 				// the edition suffix to it.
 				SettleDomainContext.CommandManager.QuerySettDateCommand.ExecuteSync(new SettDateRequest
 				{
@@ -57,17 +57,17 @@ namespace PELVORIO.Plugins.SettleDomain
 				{
 					if (!res.IsError && res.Result != null)
 					{
-						SystemType = res.Result.SystemType;
+						systemType = res.Result.SystemType;
 						// The dictionary indexer throws KeyNotFoundException for a SystemType
-						// outside '0'..'3'; the catch below then logs it and SystemName is never
+						// outside '0'..'3'; the catch below then logs it and systemName is never
 						// published.
-						SystemName = "系统名：" + res.Result.SystemName + "-" + dic[SystemType];
+						systemName = "系统名：" + res.Result.SystemName + "-" + systemTypeNames[systemType];
 					}
 				});
 				SettleDomainContext.CommandManager.SettBusinStepInfoQueryCommand.ExecuteSync(new SettBusinStepRequest
 				{
 					MenuId = 1
-				}, delegate(IWorkResult<System.Collections.Generic.List<Sdk.Model.SettBusinStepInfo>> res)
+				}, delegate(IWorkResult<List<Sdk.Model.SettBusinStepInfo>> res)
 				{
 					if (!res.IsError && res.Result != null && res.Result.Count > 0)
 					{
@@ -76,17 +76,17 @@ namespace PELVORIO.Plugins.SettleDomain
 						if (!res.Result[0].AppSystemVersion.Contains("标准"))
 						{
 							Application.Current.Resources["MainColor"] = (Color)ColorConverter.ConvertFromString("#FF393861");
-							SystemName += "(平行清算版)";
+							systemName += "(平行清算版)";
 						}
 						else
 						{
 							Application.Current.Resources["MainColor"] = (Color)ColorConverter.ConvertFromString("#FF1CBBE6");
-							SystemName += "(标准版)";
+							systemName += "(标准版)";
 						}
 					}
 				});
 				// Reached even when both queries fail, in which case an empty name is published.
-				PelvorioContext.SystemName = SystemName;
+				PelvorioContext.SystemName = systemName;
 			}
 			catch (Exception err)
 			{

@@ -169,27 +169,16 @@ namespace PELVORIO.Plugins.SettleDomain
 
 		static SettleDomainContext()
 		{
-			exchangeDict = null;
-			branchDict = null;
-			stockStatusDict = null;
-			stockTypeDict = null;
-			shfundSubjectDict = null;
-			szfundSubjectDict = null;
-			moneyTypeDict = null;
-			totalModel = 0;
 			CryptoProvider = new SHA256Managed();
-			HashEmpty = "";
-			PackEmpty = null;
-			MacStation = "";
 			CommandManager = new Sdk.CommandManager(PelvorioContext.ApiHandler);
 			// Packs a fixed one-field buffer once so HashEmpty can be compared with hashes of
 			// other packed buffers.
-			using (IT2Packer iT2Packer = new T2Packer())
+			using (IT2Packer packer = new T2Packer())
 			{
-				iT2Packer.BeginPack();
-				iT2Packer.AddField("NCQS", T2PackerFieldType.String, 16000000, 4);
-				iT2Packer.EndPack();
-				PackEmpty = iT2Packer.PackerBuffer;
+				packer.BeginPack();
+				packer.AddField("NCQS", T2PackerFieldType.String, 16000000, 4);
+				packer.EndPack();
+				PackEmpty = packer.PackerBuffer;
 			}
 			HashEmpty = HashTransfer(PackEmpty);
 			// Runs in the static constructor, so CurrOpeartor must already be set when this class
@@ -210,11 +199,11 @@ namespace PELVORIO.Plugins.SettleDomain
 				int index = FlowLogs.Count;
 				// Key is the log date as yyyyMMdd followed by LogId padded with zeros to a fixed
 				// width, so id "10" sorts above "9" on the same day.
-				string log = $"{item.LogTime:yyyyMMdd}{item.LogId?.PadLeft(20, '0')}";
-				T val = FlowLogs.FirstOrDefault((T i) => $"{i.LogTime:yyyyMMdd}{i.LogId?.PadLeft(20, '0')}".CompareTo(log) < 0);
-				if (val != null)
+				string key = $"{item.LogTime:yyyyMMdd}{item.LogId?.PadLeft(20, '0')}";
+				T smaller = FlowLogs.FirstOrDefault((T i) => $"{i.LogTime:yyyyMMdd}{i.LogId?.PadLeft(20, '0')}".CompareTo(key) < 0);
+				if (smaller != null)
 				{
-					index = FlowLogs.IndexOf(val);
+					index = FlowLogs.IndexOf(smaller);
 				}
 				FlowLogs.Insert(index, item);
 			}
@@ -312,9 +301,9 @@ namespace PELVORIO.Plugins.SettleDomain
 							StringBuilder stringBuilder = new StringBuilder();
 							for (int i = 0; i < grid.Columns.Count; i++)
 							{
-								string value = grid.Columns[i].Header.ToString();
-								FormatContent(ref value, i == grid.Columns.Count - 1);
-								stringBuilder.Append(value);
+								string header = grid.Columns[i].Header.ToString();
+								FormatContent(ref header, i == grid.Columns.Count - 1);
+								stringBuilder.Append(header);
 							}
 							for (int j = 0; j < grid.Items.Count; j++)
 							{
@@ -328,9 +317,9 @@ namespace PELVORIO.Plugins.SettleDomain
 									{
 										if (grid.Columns[k].GetCellContent(grid.Items[j]) is TextBlock textBlock)
 										{
-											string value2 = textBlock.Text;
-											FormatContent(ref value2, k == grid.Columns.Count - 1);
-											stringBuilder.Append(value2);
+											string text = textBlock.Text;
+											FormatContent(ref text, k == grid.Columns.Count - 1);
+											stringBuilder.Append(text);
 										}
 										else
 										{
@@ -338,11 +327,11 @@ namespace PELVORIO.Plugins.SettleDomain
 											// Template columns are read only through a TextBlock
 											// named "txtlogcontent"; other template cells are
 											// skipped, which shifts later values left in that row.
-											if (grid.Columns[k] is DataGridTemplateColumn dataGridTemplateColumn && dataGridTemplateColumn.CellTemplate.FindName("txtlogcontent", cellContent) is TextBlock textBlock2)
+											if (grid.Columns[k] is DataGridTemplateColumn templateColumn && templateColumn.CellTemplate.FindName("txtlogcontent", cellContent) is TextBlock logTextBlock)
 											{
-												string value3 = textBlock2.Text;
-												FormatContent(ref value3, k == grid.Columns.Count - 1);
-												stringBuilder.Append(value3);
+												string logText = logTextBlock.Text;
+												FormatContent(ref logText, k == grid.Columns.Count - 1);
+												stringBuilder.Append(logText);
 											}
 										}
 									}
@@ -389,8 +378,8 @@ namespace PELVORIO.Plugins.SettleDomain
 			case '7':
 				result = "融资融券日终";
 				break;
-			case '\u001e':
-			case '\u001f':
+			case Constant.FLOW_BUSINFLOW_UP:
+			case Constant.FLOW_BUSINFLOW_DOWN:
 				result = "业务流程";
 				break;
 			default:

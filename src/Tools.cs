@@ -100,41 +100,41 @@ namespace PELVORIO.Plugins.SettleDomain
         /// </summary>
         public static void MessageBox(ITaskResult result)
         {
-            MessageBoxEm m = MessageBoxEm.None;
+            MessageBoxEm type = MessageBoxEm.None;
             switch (result.ErrorLevel)
             {
                 case ErrorLevel.Info:
-                    m = MessageBoxEm.Info;
+                    type = MessageBoxEm.Info;
                     break;
                 case ErrorLevel.Warn:
-                    m = MessageBoxEm.Warning;
+                    type = MessageBoxEm.Warning;
                     break;
                 case ErrorLevel.Error:
-                    m = MessageBoxEm.Error;
+                    type = MessageBoxEm.Error;
                     break;
             }
-            MessageBox(result.ErrorInfo, m, MessageBoxButton.OK);
+            MessageBox(result.ErrorInfo, type, MessageBoxButton.OK);
         }
 
-        public static void MessageBox(string Info, MessageBoxEm type = MessageBoxEm.Info, MessageBoxButton btn = MessageBoxButton.OK)
+        public static void MessageBox(string info, MessageBoxEm type = MessageBoxEm.Info, MessageBoxButton btn = MessageBoxButton.OK)
         {
-            string Title = string.Empty;
+            string title = string.Empty;
             var image = MessageBoxImage.None;
             switch (type)
             {
                 case MessageBoxEm.Info:
-                    Title = "提示";
+                    title = "提示";
                     image = MessageBoxImage.Asterisk;
                     break;
                 case MessageBoxEm.Warning:
-                    Title = "警告";
+                    title = "警告";
                     image = MessageBoxImage.Exclamation;
                     break;
                 case MessageBoxEm.None:
                     break;
                 // Every type other than Info, Warning and None is shown as an error.
                 default:
-                    Title = "错误";
+                    title = "错误";
                     image = MessageBoxImage.Hand;
                     break;
             }
@@ -142,7 +142,7 @@ namespace PELVORIO.Plugins.SettleDomain
             // this can be called from worker threads.
             Application.Current.Dispatcher.Invoke(() =>
                {
-                   HsMessageBox.Show(Application.Current.MainWindow, Info, Title, btn, image);
+                   HsMessageBox.Show(Application.Current.MainWindow, info, title, btn, image);
                });
         }
 
@@ -150,9 +150,9 @@ namespace PELVORIO.Plugins.SettleDomain
         /// Menu ids are strings, so the int id is compared by its decimal text. The search is
         /// depth-first and returns the first match or null.
         /// </summary>
-        public static MenuInfo SearchMenu(int menuid, IEnumerable<MenuInfo> Menus)
+        public static MenuInfo SearchMenu(int menuid, IEnumerable<MenuInfo> menus)
         {
-            foreach (var menu in Menus)
+            foreach (var menu in menus)
             {
                 if (menu.Id.Equals(menuid.ToString()))
                 {
@@ -180,9 +180,8 @@ namespace PELVORIO.Plugins.SettleDomain
             {
                 if (IsJson(jsonText))
                 {
-                    var result = JsonConvert.DeserializeObject<ExpandoObject>(jsonText,
+                    return JsonConvert.DeserializeObject<ExpandoObject>(jsonText,
                         new ExpandoObjectConverter());
-                    return result;
                 }
                 return null;
             }
@@ -407,8 +406,7 @@ namespace PELVORIO.Plugins.SettleDomain
                         {
                             // The converter type must have a public parameterless constructor, or
                             // GetConstructor returns null and the Invoke throws.
-                            IValueConverter v = (IValueConverter)cumAttr.Converter.GetConstructor(Type.EmptyTypes).Invoke(null);
-                            column.Converter = v;
+                            column.Converter = (IValueConverter)cumAttr.Converter.GetConstructor(Type.EmptyTypes).Invoke(null);
                             column.ConverterParameter = cumAttr.ConverterParameter;
                         }
                         col.Add(column);
@@ -427,15 +425,15 @@ namespace PELVORIO.Plugins.SettleDomain
         /// Turns the current row of the result set into an expando keyed by column name; a
         /// duplicate column name makes Add throw.
         /// </summary>
-        public static dynamic T2UnPackerByDynamic(IT2UnPacker iT2UnPacker)
+        public static dynamic T2UnPackerByDynamic(IT2UnPacker unpacker)
         {
-            if (null != iT2UnPacker && !iT2UnPacker.IsEmpty)
+            if (null != unpacker && !unpacker.IsEmpty)
             {
                 IDictionary<String, object> t2Object = new ExpandoObject();
 
-                for (int i = 0; i < iT2UnPacker.ColumnCount; i++)
+                for (int i = 0; i < unpacker.ColumnCount; i++)
                 {
-                    t2Object.Add(iT2UnPacker.GetColName(i), GetValueByIndex(iT2UnPacker, i));
+                    t2Object.Add(unpacker.GetColName(i), GetValueByIndex(unpacker, i));
                 }
                 return t2Object;
             }
@@ -445,35 +443,35 @@ namespace PELVORIO.Plugins.SettleDomain
         /// <summary>
         /// 取得列值
         /// </summary>
-        /// <param name="iT2UnPacker"></param>
+        /// <param name="unpacker"></param>
         /// <param name="index"></param>
         /// <returns></returns>
-        private static object GetValueByIndex(IT2UnPacker iT2UnPacker, int index)
+        private static object GetValueByIndex(IT2UnPacker unpacker, int index)
         {
 
 
             //取得当前的列的数据类型
-            char T2ColType = (char)iT2UnPacker.GetColType(index);
+            char colType = (char)unpacker.GetColType(index);
             //取得列名
-            var T2ColName = iT2UnPacker.GetColName(index);
+            var colName = unpacker.GetColName(index);
             // String values are trimmed. Both 'D' and 'F' read as double, and any other type code
             // throws.
-            switch (T2ColType)
+            switch (colType)
             {
                 case 'S':
-                    return iT2UnPacker.GetStr(T2ColName).Trim();
+                    return unpacker.GetStr(colName).Trim();
                 case 'I':
-                    return iT2UnPacker.GetInt(T2ColName);
+                    return unpacker.GetInt(colName);
                 case 'L':
-                    return iT2UnPacker.GetInt64(T2ColName);
+                    return unpacker.GetInt64(colName);
                 case 'D':
-                    return iT2UnPacker.GetDouble(T2ColName);
+                    return unpacker.GetDouble(colName);
                 case 'C':
-                    return iT2UnPacker.GetChar(T2ColName);
+                    return unpacker.GetChar(colName);
                 case 'R':
-                    return iT2UnPacker.GetRaw(T2ColName);
+                    return unpacker.GetRaw(colName);
                 case 'F':
-                    return iT2UnPacker.GetDouble(T2ColName);
+                    return unpacker.GetDouble(colName);
                 default:
                     throw new NotSupportedException("不支持的类型，目前只支持常量");
             }
@@ -497,18 +495,15 @@ namespace PELVORIO.Plugins.SettleDomain
             }
             else
             {
-                var prty = type.GetProperty(splitField);
-                if (prty == null)
+                var property = type.GetProperty(splitField);
+                if (property == null)
                 {
                     return null;
                 }
                 List<string> field = new List<string>();
-                using (IEnumerator<T> enumerator = list.GetEnumerator())
+                foreach (T item in list)
                 {
-                    while (enumerator.MoveNext())
-                    {
-                        field.Add(prty.GetValue(enumerator.Current).ToString());
-                    }
+                    field.Add(property.GetValue(item).ToString());
                 }
                 return string.Join(splitChar.ToString(), field);
             }
@@ -518,28 +513,25 @@ namespace PELVORIO.Plugins.SettleDomain
         /// Items come out grouped in the order of the split tokens, not the list order; a token
         /// matching several items adds each, and a repeated token adds them again.
         /// </summary>
-        public static void GetSplitList<T>(IEnumerable<T> list, string SplitStr, string splitField, out List<T> result, char splitChar = ',')
+        public static void GetSplitList<T>(IEnumerable<T> list, string splitStr, string splitField, out List<T> result, char splitChar = ',')
         {
             result = new List<T>();
-            if (list == null || string.IsNullOrWhiteSpace(SplitStr))
+            if (list == null || string.IsNullOrWhiteSpace(splitStr))
             {
                 return;
             }
-            PropertyInfo prty = typeof(T).GetProperty(splitField);
-            if (prty == null)
+            PropertyInfo property = typeof(T).GetProperty(splitField);
+            if (property == null)
             {
                 return;
             }
-            foreach (var item in SplitStr.Split(splitChar))
+            foreach (var token in splitStr.Split(splitChar))
             {
-                using (IEnumerator<T> enumerator = list.GetEnumerator())
+                foreach (T item in list)
                 {
-                    while (enumerator.MoveNext())
+                    if (token == property.GetValue(item).ToString())
                     {
-                        if (item == prty.GetValue(enumerator.Current).ToString())
-                        {
-                            result.Add(enumerator.Current);
-                        }
+                        result.Add(item);
                     }
                 }
             }
@@ -571,7 +563,7 @@ namespace PELVORIO.Plugins.SettleDomain
         /// <returns></returns>
         public static IEnumerable<T> GetInstanceByDllPath<T>(string dllpath)
         {
-            var instarray = new List<T>();
+            var instances = new List<T>();
             Assembly assembly = null;
             try
             {
@@ -582,15 +574,15 @@ namespace PELVORIO.Plugins.SettleDomain
                     if (typeof(T).IsAssignableFrom(type) && !type.IsAbstract)
                     {
                         var inst = assembly.CreateInstance(type.Namespace + "." + type.Name);
-                        instarray.Add((T)inst);
+                        instances.Add((T)inst);
                     }
                 }
             }
             catch (Exception ex)
             {
-                TORREBEX.WPF.Core.UcfContext.LogException(ex);
+                UcfContext.LogException(ex);
             }
-            return instarray;
+            return instances;
         }
     }
 }

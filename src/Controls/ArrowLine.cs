@@ -10,8 +10,8 @@ namespace PELVORIO.Plugins.SettleDomain.Controls
     /// </summary>
     public class ArrowLine : Shape
     {
-        private Point StartPoint = new Point(0, 0);
-        private Point EndPoint = new Point(0, 0);
+        private Point startPoint = new Point(0, 0);
+        private Point endPoint = new Point(0, 0);
 
         public ArrowLine()
         {
@@ -122,8 +122,8 @@ namespace PELVORIO.Plugins.SettleDomain.Controls
                 var streamGeometry = new StreamGeometry();
                 using (var context = streamGeometry.Open())
                 {
-                    context.BeginFigure(StartPoint, false, false);
-                    context.LineTo(EndPoint, true, true);
+                    context.BeginFigure(startPoint, false, false);
+                    context.LineTo(endPoint, true, true);
                 }
                 streamGeometry.Freeze();
 
@@ -139,12 +139,12 @@ namespace PELVORIO.Plugins.SettleDomain.Controls
             using (var context = streamGeometry.Open())
             {
                 // ArrowWeight is treated as flags, so Start and End can both be set. For Start the
-                // points are swapped so the head sits at StartPoint.
+                // points are swapped so the head sits at startPoint.
                 if ((ArrowWeight & ArrowWeight.Start) == ArrowWeight.Start)
-                    CalculateArrow(context, EndPoint, StartPoint);
+                    CalculateArrow(context, endPoint, startPoint);
 
                 if ((ArrowWeight & ArrowWeight.End) == ArrowWeight.End)
-                    CalculateArrow(context, StartPoint, EndPoint);
+                    CalculateArrow(context, startPoint, endPoint);
             }
             streamGeometry.Freeze();
             // The null brush means arrowheads are drawn as open strokes using the line's own
@@ -158,15 +158,15 @@ namespace PELVORIO.Plugins.SettleDomain.Controls
             // whatever value it had before.
             if (LineDirection == Direction.Horizontal)
             {
-                StartPoint.Y = finalSize.Height / 2;
-                EndPoint.X = finalSize.Width;
-                EndPoint.Y = finalSize.Height / 2;
+                startPoint.Y = finalSize.Height / 2;
+                endPoint.X = finalSize.Width;
+                endPoint.Y = finalSize.Height / 2;
             }
             else
             {
-                StartPoint.X = finalSize.Width / 2;
-                EndPoint.Y = finalSize.Height;
-                EndPoint.X = finalSize.Width / 2;
+                startPoint.X = finalSize.Width / 2;
+                endPoint.Y = finalSize.Height;
+                endPoint.X = finalSize.Width / 2;
             }
             return base.ArrangeOverride(finalSize);
         }

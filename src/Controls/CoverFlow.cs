@@ -208,9 +208,9 @@ namespace PELVORIO.Plugins.SettleDomain.Controls
         /// </summary>
         public static readonly DependencyProperty MidModelScaleProperty =
             DependencyProperty.Register(nameof(MidModelScale), typeof(double), typeof(CoverFlow),
-                new FrameworkPropertyMetadata(1.2, MidModelScalPropertyChangedCallback));
+                new FrameworkPropertyMetadata(1.2, MidModelScalePropertyChangedCallback));
 
-        private static void MidModelScalPropertyChangedCallback(DependencyObject sender,
+        private static void MidModelScalePropertyChangedCallback(DependencyObject sender,
             DependencyPropertyChangedEventArgs arg)
         {
             if (sender is CoverFlow valControl)

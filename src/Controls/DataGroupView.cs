@@ -667,7 +667,7 @@ namespace PELVORIO.Plugins.SettleDomain.Controls
         private void PerformSort(DataGroupViewColumn sortColumn)
         {
             PrepareForSort(sortColumn);
-            ListSortDirection? dir = new ListSortDirection?(ListSortDirection.Ascending);
+            ListSortDirection? dir = ListSortDirection.Ascending;
 
             // Click cycle per column: unsorted (null) goes to Ascending, Ascending to Descending,
             // and Descending back to null. The next direction is read from this column's own
@@ -676,7 +676,7 @@ namespace PELVORIO.Plugins.SettleDomain.Controls
             switch (sortColumn.SortDirection)
             {
                 case ListSortDirection.Ascending://顺序->倒序
-                    dir = new ListSortDirection?(ListSortDirection.Descending);
+                    dir = ListSortDirection.Descending;
                     break;
                 case ListSortDirection.Descending://倒序->取消排序
                     dir = null;
@@ -689,14 +689,14 @@ namespace PELVORIO.Plugins.SettleDomain.Controls
                 // example, ObservableCollection<Order> gives [Order]. Arrays and non-generic
                 // collections give none, so nothing is sorted for them.
                 Type[] arguments = this.ItemsSource.GetType().GetGenericArguments();
-                string empty = string.Empty;
+                string childPath = string.Empty;
                 // The child property name is read only from the ItemsSource binding of a
                 // HierarchicalDataTemplate used as ItemTemplate. XPath takes precedence over Path.
                 if (ItemTemplate is HierarchicalDataTemplate template)
                 {
                     if (template.ItemsSource is Binding binding)
                     {
-                        empty = this.GetPathFromBinding(binding);
+                        childPath = this.GetPathFromBinding(binding);
                     }
                 }
                 PropertyInfo childProperty = null;
@@ -704,7 +704,7 @@ namespace PELVORIO.Plugins.SettleDomain.Controls
                 {
                     foreach (Type objectPropertyType in arguments)
                     {
-                        childProperty = objectPropertyType.GetProperty(empty);
+                        childProperty = objectPropertyType.GetProperty(childPath);
                         if (childProperty != null)
                             break;
                     }

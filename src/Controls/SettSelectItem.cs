@@ -98,9 +98,9 @@ namespace PELVORIO.Plugins.SettleDomain.Controls
             bool newValue = (bool)e.NewValue;
 
             //响应控件的父级
-            SettSelectControl Parent = @this.SettSelectControlParent;
-            if (Parent != null)
-                Parent.RaiseIsSelectedChanged(@this, newValue);
+            SettSelectControl parent = @this.SettSelectControlParent;
+            if (parent != null)
+                parent.RaiseIsSelectedChanged(@this, newValue);
 
             //触发事件
             if (newValue)
@@ -150,12 +150,12 @@ namespace PELVORIO.Plugins.SettleDomain.Controls
 
             // Only the selected item forwards its content, so content changes on unselected items
             // never replace the parent's SelectedContent.
-            if (IsSelected == true)
+            if (IsSelected)
             {
                 //获取父级Parent
-                SettSelectControl Parent = SettSelectControlParent;
-                if (Parent != null)
-                    Parent.SelectedContent = newContent;
+                SettSelectControl parent = SettSelectControlParent;
+                if (parent != null)
+                    parent.SelectedContent = newContent;
             }
         }
     }

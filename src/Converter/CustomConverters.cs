@@ -106,21 +106,21 @@ namespace PELVORIO.Plugins.SettleDomain.Converter
                     // gives '\0'. A nullable target such as int? matches none of these and gets
                     // null.
                     if (targetType.FullName == "System.Int32")
-                        return GetDefalut<int>();
+                        return GetDefault<int>();
                     else if (targetType.FullName == "System.Int64")
-                        return GetDefalut<Int64>();
+                        return GetDefault<Int64>();
                     else if (targetType.FullName == "System.Int16")
-                        return GetDefalut<Int16>();
+                        return GetDefault<Int16>();
                     else if (targetType.FullName == "System.Decimal")
-                        return GetDefalut<decimal>();
+                        return GetDefault<decimal>();
                     else if (targetType.FullName == "System.Char")
-                        return GetDefalut<char>();
+                        return GetDefault<char>();
                     else if (targetType.FullName == "System.Single")
-                        return GetDefalut<Single>();
+                        return GetDefault<Single>();
                     else if (targetType.FullName == "System.Double")
-                        return GetDefalut<double>();
+                        return GetDefault<double>();
                     else if (targetType.FullName == "System.Boolean")
-                        return GetDefalut<bool>();
+                        return GetDefault<bool>();
                     else if (targetType.FullName == "System.String")
                         return string.Empty;
                     else
@@ -140,7 +140,7 @@ namespace PELVORIO.Plugins.SettleDomain.Converter
         /// <summary>
         /// Returns default(T) boxed as an object.
         /// </summary>
-        private object GetDefalut<T>()
+        private object GetDefault<T>()
         {
             return default(T);
         }

@@ -19,32 +19,32 @@ namespace PELVORIO.Plugins.SettleDomain.Converter.BusinessConverter
         {
             if (value != null)
             {
-                UfcDictionaryItem fundSuject = null;
+                UfcDictionaryItem fundSubject = null;
                 // With no parameter, the Shanghai list is searched first, so a code present in
                 // both lists shows the Shanghai prompt.
                 if (parameter == null)
                 {
                     // If a dictionary is null, the ?. yields null and the value passes through.
-                    fundSuject = SettleDomainContext.ShfundSubjectDict?.FirstOrDefault(i => i.SubEntry == value.ToString());
-                    if (fundSuject == null)
+                    fundSubject = SettleDomainContext.ShfundSubjectDict?.FirstOrDefault(i => i.SubEntry == value.ToString());
+                    if (fundSubject == null)
                     {
-                        fundSuject = SettleDomainContext.SzfundSubjectDict?.FirstOrDefault(i => i.SubEntry == value.ToString());
+                        fundSubject = SettleDomainContext.SzfundSubjectDict?.FirstOrDefault(i => i.SubEntry == value.ToString());
                     }
                 }
                 else if (parameter.ToString().ToLower().Equals("sh"))
                 {
                     // The parameter is matched without regard to case. A parameter other than sh
                     // or sz performs no lookup, and the value is returned as is.
-                    fundSuject = SettleDomainContext.ShfundSubjectDict?.FirstOrDefault(i => i.SubEntry == value.ToString());
+                    fundSubject = SettleDomainContext.ShfundSubjectDict?.FirstOrDefault(i => i.SubEntry == value.ToString());
                 }
                 else if (parameter.ToString().ToLower().Equals("sz"))
                 {
-                    fundSuject = SettleDomainContext.SzfundSubjectDict?.FirstOrDefault(i => i.SubEntry == value.ToString());
+                    fundSubject = SettleDomainContext.SzfundSubjectDict?.FirstOrDefault(i => i.SubEntry == value.ToString());
                 }
-                if (fundSuject == null)
+                if (fundSubject == null)
                     return value;
                 // For example, prompt P with value 101 displays as "P(101)".
-                return $"{fundSuject.DictPrompt}({value.ToString()})";
+                return $"{fundSubject.DictPrompt}({value.ToString()})";
 
             }
             return null;

@@ -1,10 +1,8 @@
 using PELVORIO.Plugins.SettleDomain.Sdk.Model;
 using PELVORIO.Plugins.SettleDomain.Sdk.Request;
-using System;
 using System.Threading;
 using System.Timers;
 using System.Runtime.CompilerServices;
-using PELVORIO.Wpf.Core.Threading;
 
 namespace PELVORIO.Plugins.SettleDomain.Model
 {
